@@ -1,0 +1,7 @@
+namespace VeldaTia.Data
+{
+    public interface IDataFormatter
+    {
+        string Format(object data);
+    }
+}

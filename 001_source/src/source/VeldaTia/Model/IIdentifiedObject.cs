@@ -1,0 +1,12 @@
+namespace VeldaTia.Model
+{
+	public interface IIdentifiedObject
+	{
+		string ID
+		{
+			get;
+			set;
+		}
+
+	}
+}
