@@ -2,7 +2,6 @@ using System.Collections;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using VeldaTia.Collections;
-using VeldaTia.Forms.Tips;
 
 namespace VeldaTia.Util {
 

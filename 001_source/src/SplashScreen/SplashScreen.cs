@@ -433,7 +433,7 @@ namespace VeldaTia.Forms.SplashScreen {
       private static void ShowForm() {
          m_splashScreen.TheTimer.Start();
 
-         Application.Run(m_splashScreen);
+         System.Windows.Forms.Application.Run(m_splashScreen);
       }
 
       /**
@@ -672,7 +672,7 @@ namespace VeldaTia.Forms.SplashScreen {
 
       public override void ResetText() {
          Text = string.Format("{0} {1}: {2}",
-            Application.ProductName, Application.ProductVersion, Status);
+            System.Windows.Forms.Application.ProductName, System.Windows.Forms.Application.ProductVersion, Status);
       }
 
       /**
