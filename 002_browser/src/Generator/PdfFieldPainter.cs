@@ -2,18 +2,11 @@ using System;
 using VeldaTia.FormBuilder.Model.Themes;
 using VeldaTia.FormBuilder.Model;
 using VeldaTia.Model;
-using VeldaTia.Model.Common;
-using VeldaTia.Model.IO;
-using VeldaTia.FormBuilder.Model.Element;
-using VeldaTia.FormBuilder.Model.Forms;
 using System.Drawing;
 using TallComponents.PDF.Layout;
 using TallComponents.PDF.Layout.Paragraphs;
 using TallComponents.PDF.Layout.Pens;
 using TallComponents.PDF.Layout.Shapes;
-using TallComponents.PDF.Layout.Text;
-using TallComponents.PDF.Layout.Forms;
-using TallComponents.PDF.Layout.Forms.Composite;
 using TallComponents.PDF.Layout.Shapes.Fields;
 using Pen = TallComponents.PDF.Layout.Pens.Pen;
 

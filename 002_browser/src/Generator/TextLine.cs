@@ -44,7 +44,7 @@ namespace VeldaTia.FormBuilder.Generator
             m_StartIndex = startIndex;
             m_IsLast = isLast;
             m_MaxWidth = maxWidth;
-            m_SubLines.Add(new SubTextLine("", area, maxWidth, startIndex, TextStyle.InlineStyle.Normal));
+            m_SubLines.Add(new SubTextLine("", area, maxWidth, startIndex, TextStyle.InlineStyle.Plain));
         }
 
         private void AddSubText(string text, RectangleF area, float maxWidth,

@@ -46,7 +46,7 @@ namespace VeldaTia.FormBuilder.Generator
                     else if (style == VeldaTia.FormBuilder.Model.Themes.FontStyle.TypeStyle.BoldItalic)
                         return TallComponents.PDF.Layout.Fonts.Font.HelveticaBoldOblique;
                     break;
-                case VeldaTia.FormBuilder.Model.Themes.FillableStyle.FieldFont.TimesRoman:
+                case VeldaTia.FormBuilder.Model.Themes.FillableStyle.FieldFont.Times:
                     if (style == VeldaTia.FormBuilder.Model.Themes.FontStyle.TypeStyle.Regular)
                         return TallComponents.PDF.Layout.Fonts.Font.TimesRoman;
                     else if (style == VeldaTia.FormBuilder.Model.Themes.FontStyle.TypeStyle.Bold)

@@ -3,7 +3,6 @@ using VeldaTia.FormBuilder.Model;
 using System.Drawing;
 using VeldaTia.FormBuilder.Model.Themes;
 using System.Collections;
-using VeldaTia.FormBuilder.Exceptions;
 
 namespace VeldaTia.FormBuilder.Model.Generator
 {

@@ -167,7 +167,7 @@ namespace VeldaTia.FormBuilder.Generator
 			location.Y += UnitUtils.PixelToMM(ParagraphStyle.Spacing.Before);
 			
 			float textHeight = Font.GetHeight(Painter.MeasureGraphics);
-			if (ParagraphStyle.VerticalAlignment == VerticalAlignment.Center)
+			if (ParagraphStyle.VerticalAlignment == VerticalAlignment.Middle)
 				location.Y += (LineHeight - textHeight) / 2;
 			else if (ParagraphStyle.VerticalAlignment == VerticalAlignment.Bottom)
 				location.Y += LineHeight - textHeight;
@@ -262,11 +262,11 @@ namespace VeldaTia.FormBuilder.Generator
 					
 					if (Selection.Length == 0 || textSubLine.StartIndex + line.Length <= Selection.Start || textSubLine.StartIndex >= Selection.Start + Selection.Length)
 					{
-						stringPainter.DrawLine(line.Trim('\n'), linePoint, lineMaxWidth, textLine.IsLast);
+						stringPainter.DrawLine(line.Trim('\n'), linePoint, lineMaxWidth, textLine.IsLast || textSubLine != textLine.SubLines[textLine.SubLines.Count - 1]);
 					}
 					else
 					{
-						stringPainter.DrawLine(line.Trim('\n'), linePoint, lineMaxWidth, textLine.IsLast);
+						stringPainter.DrawLine(line.Trim('\n'), linePoint, lineMaxWidth, textLine.IsLast || textSubLine != textLine.SubLines[textLine.SubLines.Count - 1]);
 
 						int linePostSelectionLength = Math.Max(0, textSubLine.StartIndex + line.Length - (Selection.Length + Selection.Start));
 						int lineSelectionStart = Math.Max(0, Selection.Start - textSubLine.StartIndex);
@@ -392,7 +392,7 @@ namespace VeldaTia.FormBuilder.Generator
 		
 		protected System.Drawing.FontStyle DrawingFontStyle
 		{
-			get { return FontStyle.Style; }
+			get { return (System.Drawing.FontStyle) FontStyle.Style; }
 		}
 	}
 }

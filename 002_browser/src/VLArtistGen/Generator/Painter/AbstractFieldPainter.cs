@@ -1,7 +1,7 @@
 using System;
 using VeldaTia.FormBuilder.Model;
 using VeldaTia.FormBuilder.Model.Themes;
-using VeldaTia.FormBuilder.Model.Element;
+using EntryMethods = VeldaTia.FormBuilder.Model.Element.EntryMethods;
 using NLog;
 using System.Drawing;
 
@@ -57,7 +57,7 @@ namespace VeldaTia.FormBuilder.Generator
     
     protected EntryMethods EntryMethod
     {
-      get { return Field.EntryMethod == EntryMethods.None ? m_defaultEntryMethod : Field.EntryMethod; }
+      get { return Field.EntryMethod == EntryMethods.Default ? m_defaultEntryMethod : Field.EntryMethod; }
     }
 
     float IndentationBefore
@@ -157,7 +157,7 @@ namespace VeldaTia.FormBuilder.Generator
 
         float fieldWidth = FieldWidth;
         // If field can be integrated to the label
-        if (Field.Type == Field.FieldTypes.Checkbox || m_normalizedLabelWidth + fieldWidth + IndentationAfter <= maxWidth)
+        if (Field.Type == Field.FieldTypes.CheckBox || m_normalizedLabelWidth + fieldWidth + IndentationAfter <= maxWidth)
         {
           result = new SizeF(
             Math.Max(m_labelSize.Width, m_normalizedLabelWidth + fieldWidth + IndentationAfter),
@@ -214,7 +214,7 @@ namespace VeldaTia.FormBuilder.Generator
 
     float NormalizeWidth(float width)
     {
-      return FieldStyle.EntryStyle == FieldStyle.EntryStyleTypes.CharBased && Field.Type == Field.FieldTypes.Text ?
+      return FieldStyle.EntryStyle == FieldStyle.EntryStyleTypes.LetterBoxes && Field.Type == Field.FieldTypes.Normal ?
         (width > 0 ? (((int)(width / CharWidth)) + 1) * CharWidth : 0) : width;
     }
     #endregion
@@ -247,7 +247,7 @@ namespace VeldaTia.FormBuilder.Generator
         RectangleF[] locations;
         int numLines;
         // If field can be integrated to the label
-        if (Field.Type == Field.FieldTypes.Checkbox || m_normalizedLabelWidth + fieldWidth + IndentationAfter <= maxWidth)
+        if (Field.Type == Field.FieldTypes.CheckBox || m_normalizedLabelWidth + fieldWidth + IndentationAfter <= maxWidth)
         {
           locations = new RectangleF[] {  
             new RectangleF(location.X + m_normalizedLabelWidth, 
@@ -279,11 +279,11 @@ namespace VeldaTia.FormBuilder.Generator
         {
           PointF fieldLocation = fieldRec.Location;
           SizeF fieldSize = fieldRec.Size;
-          if (Field.Type == Field.FieldTypes.Text)
+          if (Field.Type == Field.FieldTypes.Normal)
           {
             if (FieldStyle.FieldLineStyle.HasColor)
             {
-              if (FieldStyle.EntryStyle == FieldStyle.EntryStyleTypes.Box)
+              if (FieldStyle.EntryStyle == FieldStyle.EntryStyleTypes.Boxed)
               {
                 PaintBox(fieldLocation, fieldSize);
                 if (m_fillable)
@@ -291,7 +291,7 @@ namespace VeldaTia.FormBuilder.Generator
                   PaintInteractionField(fieldRec, -1);
                 }
               }
-              else if (FieldStyle.EntryStyle == FieldStyle.EntryStyleTypes.CharBased)
+              else if (FieldStyle.EntryStyle == FieldStyle.EntryStyleTypes.LetterBoxes)
               {
                 DrawLetterBoxes(fieldLocation, fieldSize);
               }
@@ -368,7 +368,7 @@ namespace VeldaTia.FormBuilder.Generator
     {
       get
       {
-        return Field.Type == Field.FieldTypes.Text ?
+        return Field.Type == Field.FieldTypes.Normal ?
           (EntryMethod == EntryMethods.Typed ? s_typedHeight : s_handwrittenHeight) :
           s_checkboxDimension;
       }
@@ -381,7 +381,7 @@ namespace VeldaTia.FormBuilder.Generator
 
     float CalcFieldWidth()
     {
-      return Field.Type == Field.FieldTypes.Text ?
+      return Field.Type == Field.FieldTypes.Normal ?
         CharWidth * Field.FieldLength.Length :
         s_checkboxDimension;
     }

@@ -8,7 +8,7 @@ namespace VeldaTia.FormBuilder.Generator
   public class GdiFieldPainter : AbstractFieldPainter
   {
     private Graphics m_graphics;
-    public GdiFieldPainter(Graphics graphics, Field field, FieldStyle fieldStyle, EntryMethods defaultEntryMethod)
+    public GdiFieldPainter(Graphics graphics, Field field, FieldStyle fieldStyle, Element.EntryMethods defaultEntryMethod)
       : base(field, fieldStyle, defaultEntryMethod, false)
     {
       m_graphics = graphics;

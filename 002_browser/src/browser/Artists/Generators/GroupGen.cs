@@ -17,7 +17,7 @@ namespace VeldaTia.FormBuilder.Model.Generator
 			g_logger.Debug("Ordering items: {0}", group.Name);
 			RelativelyOrderedItemOrderer.Instance.OrderItems(group.Elements);
 			g_logger.Debug("Done ordering items: {0}", group.Name);
-			m_defaultFieldStyle = (FieldStyle)theme.FindStyle(GroupStyle.DefaultFieldStyle);
+			m_defaultFieldStyle = (FieldStyle)theme.FindStyle(GroupStyle.DefaultFieldStyle, null);
 
 			if (m_defaultFieldStyle == null)
 			{
@@ -85,14 +85,14 @@ namespace VeldaTia.FormBuilder.Model.Generator
 						if (repeatIndex >= 0)
 						{
 							GroupGen groupGen = new GroupGen(group, theme, DefaultFieldStyle, Fillable);
-							groupGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.UseDefault ? Group.EntryMethod : DefaultEntryMethod;
+							groupGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
 
 							elementGenList.Add(groupGen);
 						}
 						else
 						{
 							ElementGen textElementGen = ElementGen.FromElement(new Text(""), theme, Fillable);
-							textElementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.UseDefault ? Group.EntryMethod : DefaultEntryMethod;
+							textElementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
 
 							elementGenList.Add(textElementGen);
 						}
@@ -132,14 +132,14 @@ namespace VeldaTia.FormBuilder.Model.Generator
 				if (repeatIndex >= 0)
 				{
 					ElementGen elementGen = ElementGen.FromElement(element, theme, Fillable);
-					elementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.UseDefault ? Group.EntryMethod : DefaultEntryMethod;
+					elementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
 
 					elementGenList.Add(elementGen);
 				}
 				else
 				{
 					ElementGen elementGen = ElementGen.FromElement(new Text(""), theme, Fillable);
-					elementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.UseDefault ? Group.EntryMethod : DefaultEntryMethod;
+					elementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
 
 					elementGenList.Add(elementGen);
 				}

@@ -5,14 +5,14 @@ namespace VeldaTia.FormBuilder.Model.Themes {
 
         public InlineTextStyles(Theme theme, TextStyle textStyle) {
             if (theme != null) {
-                this.BuildFontStyle("Accentuate", theme, textStyle);
-                this.BuildFontStyle("Emphasis", theme, textStyle);
-                this.BuildFontStyle("Flashy", theme, textStyle);
-                this.BuildFontStyle("Forceful", theme, textStyle);
-                this.BuildFontStyle("Intense", theme, textStyle);
-                this.BuildFontStyle("Pronounced", theme, textStyle);
-                this.BuildFontStyle("Strong", theme, textStyle);
-                this.BuildFontStyle("Reference", theme, textStyle);
+                this.BuildFontStyle("Underline", theme, textStyle);
+                this.BuildFontStyle("Italic", theme, textStyle);
+                this.BuildFontStyle("Script", theme, textStyle);
+                this.BuildFontStyle("Strikethrough", theme, textStyle);
+                this.BuildFontStyle("Subscript", theme, textStyle);
+                this.BuildFontStyle("Superscript", theme, textStyle);
+                this.BuildFontStyle("Bold", theme, textStyle);
+                this.BuildFontStyle("Typewriter", theme, textStyle);
             }
         }
 
@@ -37,21 +37,21 @@ namespace VeldaTia.FormBuilder.Model.Themes {
 
         public FontStyle GetInlineStyle(string inlineStyle) {
             switch (inlineStyle) {
-                case "Accentuate":
+                case "Underline":
                     return m_accentuateFontStyle;
-                case "Emphasis":
+                case "Italic":
                     return m_emphasisFontStyle;
-                case "Flashy":
+                case "Script":
                     return m_flashyFontStyle;
-                case "Forceful":
+                case "Strikethrough":
                     return m_forcefulFontStyle;
-                case "Intense":
+                case "Subscript":
                     return m_intenseFontStyle;
-                case "Pronounced":
+                case "Superscript":
                     return m_pronouncedFontStyle;
-                case "Strong":
+                case "Bold":
                     return m_strongFontStyle;
-                case "Reference":
+                case "Typewriter":
                     return m_referenceFontStyle;
                 default:
                     return null;
@@ -60,28 +60,28 @@ namespace VeldaTia.FormBuilder.Model.Themes {
 
         private void SetInlineStyle(string inlineStyle, FontStyle fontStyle) {
             switch (inlineStyle) {
-                case "Accentuate":
+                case "Underline":
                     m_accentuateFontStyle = fontStyle;
                     break;
-                case "Emphasis":
+                case "Italic":
                     m_emphasisFontStyle = fontStyle;
                     break;
-                case "Flashy":
+                case "Script":
                     m_flashyFontStyle = fontStyle;
                     break;
-                case "Forceful":
+                case "Strikethrough":
                     m_forcefulFontStyle = fontStyle;
                     break;
-                case "Intense":
+                case "Subscript":
                     m_intenseFontStyle = fontStyle;
                     break;
-                case "Pronounced":
+                case "Superscript":
                     m_pronouncedFontStyle = fontStyle;
                     break;
-                case "Strong":
+                case "Bold":
                     m_strongFontStyle = fontStyle;
                     break;
-                case "Reference":
+                case "Typewriter":
                     m_referenceFontStyle = fontStyle;
                     break;
             }

@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using TallComponents.PDF.Layout;
+using TallComponents.PDF.Layout.Paragraphs;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.AcroForms;
+using UglyToad.PdfPig.AcroForms.Fields;
+using VeldaTia.FormBuilder.Generator;
+using VeldaTia.FormBuilder.Model;
+using VeldaTia.FormBuilder.Model.Generator;
+using VeldaTia.FormBuilder.Model.Themes;
+using Xunit;
+
+namespace VeldaTia.FormBuilder.Tests
+{
+    public class GeneratorTests
+    {
+        private const float WIDTH_MM = 150;
+
+        private static ElementGen Layout(Element element, Theme theme)
+        {
+            ElementGen gen = ElementGen.FromElement(element, theme, true);
+            gen.DefaultEntryMethod = Element.EntryMethods.Handwritten;
+            gen.EstimateSize(Painter.MeasureGraphics, WIDTH_MM);
+            gen.Process(Painter.MeasureGraphics, new PointF(10, 10), WIDTH_MM, false);
+            return gen;
+        }
+
+        private static int CountPixels(Bitmap bitmap, Color color)
+        {
+            int count = 0;
+            for (int y = 0; y < bitmap.Height; y++)
+                for (int x = 0; x < bitmap.Width; x++)
+                {
+                    Color c = bitmap.GetPixel(x, y);
+                    if (Math.Abs(c.R - color.R) < 40 && Math.Abs(c.G - color.G) < 40 && Math.Abs(c.B - color.B) < 40) count++;
+                }
+            return count;
+        }
+
+        [Fact]
+        public void PrintsGroupOntoBitmapInTheStylesColours()
+        {
+            Theme theme = SampleForms.CreateTheme();
+            ElementGen gen = Layout(SampleForms.CreateGroup(theme, "Applicant"), theme);
+            Assert.True(gen.Height > 20 && gen.Height < 120, "height " + gen.Height);
+
+            using (Bitmap bitmap = new Bitmap(700, 600))
+            {
+                bitmap.SetResolution(96, 96);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    gen.Print(graphics);
+                }
+                bitmap.Save(Path.Combine(Path.GetTempPath(), "formbuilder-group.png"));
+                Assert.True(CountPixels(bitmap, SampleForms.LineColor) > 50, "underline");
+                Assert.True(CountPixels(bitmap, SampleForms.BoxColor) > 100, "box");
+                Assert.True(CountPixels(bitmap, SampleForms.LetterColor) > 100, "letter boxes");
+                Assert.True(CountPixels(bitmap, Color.Black) > 200, "labels");
+            }
+        }
+
+        [Fact]
+        public void PrintsGroupIntoPdfWithWordsAndFillableFields()
+        {
+            Theme theme = SampleForms.CreateTheme();
+            ElementGen gen = Layout(SampleForms.CreateGroup(theme, "Applicant"), theme);
+
+            Drawing drawing = new Drawing(595, 842);
+            gen.Print(drawing);
+            TallComponents.PDF.Layout.Document document = new TallComponents.PDF.Layout.Document();
+            Section section = document.Sections.Add();
+            section.PageSize = new PageSize(595, 842);
+            section.Paragraphs.Add(drawing);
+            MemoryStream stream = new MemoryStream();
+            document.Write(stream);
+
+            using (PdfDocument pdf = PdfDocument.Open(stream.ToArray()))
+            {
+                string[] words = pdf.GetPage(1).GetWords().Select(w => w.Text).ToArray();
+                foreach (string word in new[] { "Surname", "Street", "Postcode", "Agreed", "Please", "clearly", "Sign" })
+                    Assert.Contains(word, words);
+                AcroForm form;
+                Assert.True(pdf.TryGetForm(out form));
+                Assert.Single(form.Fields.OfType<AcroCheckboxField>());
+                // line and boxed fields: one text field each; letter boxes: one per box (at least
+                // the field's length: the group widens its fields to fill the line), of one character
+                AcroTextField[] textFields = form.Fields.OfType<AcroTextField>().ToArray();
+                Assert.True(textFields.Count(f => f.MaxLength == 1) >= 5);
+                Assert.Equal(2, textFields.Count(f => f.MaxLength == null));
+            }
+        }
+    }
+}
