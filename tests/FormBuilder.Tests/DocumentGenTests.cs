@@ -12,6 +12,7 @@ using Xunit;
 
 namespace VeldaTia.FormBuilder.Tests
 {
+    [Collection(ProgramCollection.NAME)]
     public class DocumentGenTests
     {
         /// <summary>A document of short texts, each with its own word "TextNN".</summary>

@@ -15,6 +15,7 @@ using Xunit;
 
 namespace VeldaTia.FormBuilder.Tests
 {
+    [Collection(ProgramCollection.NAME)]
     public class GeneratorTests
     {
         private const float WIDTH_MM = 150;

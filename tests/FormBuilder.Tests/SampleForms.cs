@@ -31,6 +31,14 @@ namespace VeldaTia.FormBuilder.Tests
             bold.ChangedPropertyNames.Add("FontStyle.Style");
             theme.Styles.Add(bold);
             textStyle.InlineStyleGuids = new TextStyle.InlineStyleGuid[] { new TextStyle.InlineStyleGuid("Bold", bold.Guid) };
+
+            // mark what differs from the parent styles, so that flattening the theme keeps it
+            ThemeList themes = new ThemeList();
+            themes.Add(theme);
+            foreach (Style style in new Style[] { line, boxed, letters })
+            {
+                style.UpdateChangedProperties(theme, themes);
+            }
             return theme;
         }
 

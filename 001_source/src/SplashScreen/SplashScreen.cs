@@ -863,6 +863,7 @@ namespace VeldaTia.Forms.SplashScreen {
                if (MainForm != null && !MainForm.IsDisposed) {
                   MainForm.BringToFront();
                }
+               Enabled = true; // a modal dialog on another thread disables this form, and Mono does not close a disabled form
                Close();
             }
          }

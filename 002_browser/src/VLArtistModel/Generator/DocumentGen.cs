@@ -209,9 +209,9 @@ namespace VeldaTia.FormBuilder.Model.Generator
     }
 
     /// <summary>
-    /// Writes all pages as a PDF form, one page each of the paper's size.
+    /// Draws all pages as a PDF form, one page each of the paper's size.
     /// </summary>
-    public void WritePdf(Stream stream)
+    public TallComponents.PDF.Layout.Document CreatePdf()
     {
       TallComponents.PDF.Layout.Document pdf = new TallComponents.PDF.Layout.Document();
       Section section = pdf.Sections.Add();
@@ -227,7 +227,15 @@ namespace VeldaTia.FormBuilder.Model.Generator
         }
         section.Paragraphs.Add(drawing);
       }
-      pdf.Write(stream);
+      return pdf;
+    }
+
+    /// <summary>
+    /// Writes all pages as a PDF form.
+    /// </summary>
+    public void WritePdf(Stream stream)
+    {
+      CreatePdf().Write(stream);
     }
     #endregion
   }
