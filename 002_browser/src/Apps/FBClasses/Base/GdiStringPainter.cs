@@ -34,31 +34,36 @@ namespace VeldaTia.FormBuilder.Generator
 			{
 				Graphics.FillRectangle(SystemBrushes.Highlight, location.X, location.Y, width, LineHeight);
 			}
-			// Mono's libgdiplus places text in pixels whatever the page unit: draw text in pixels everywhere.
-			GraphicsState state = Graphics.Save();
-			GraphicsUnit pageUnit = Graphics.PageUnit;
-			float scaleX = Graphics.DpiX / 25.4F;
-			float scaleY = Graphics.DpiY / 25.4F;
-			Graphics.PageUnit = GraphicsUnit.Pixel;
-			try
+			// Text is drawn as a path: libgdiplus places DrawString text in pixels whatever the
+			// page unit, while paths are placed like the other shapes, in millimetres here.
+			float emSize = Font.SizeInPoints * 25.4F / 72F;
+			int style = (int) (Font.Style & (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
+			using (GraphicsPath path = new GraphicsPath())
+			using (Brush brush = new SolidBrush(color))
 			{
-				using (Brush brush = new SolidBrush(color))
+				if (wordSpacing > 0)
 				{
-					if (wordSpacing > 0)
-					{
-						ForEachWord(text, location, wordSpacing, (word, wordLocation) =>
-							Graphics.DrawString(word, Font, brush, wordLocation.X * scaleX, wordLocation.Y * scaleY, StringFormat));
-					}
-					else
-					{
-						Graphics.DrawString(text, Font, brush, location.X * scaleX, location.Y * scaleY, StringFormat);
-					}
+					ForEachWord(text, location, wordSpacing, (word, wordLocation) =>
+						path.AddString(word, Font.FontFamily, style, emSize, wordLocation, StringFormat));
 				}
-			}
-			finally
-			{
-				Graphics.Restore(state);
-				Graphics.PageUnit = pageUnit;
+				else
+				{
+					path.AddString(text, Font.FontFamily, style, emSize, location, StringFormat);
+				}
+				SmoothingMode smoothingMode = Graphics.SmoothingMode;
+				Graphics.SmoothingMode = SmoothingMode.AntiAlias;
+				Graphics.FillPath(brush, path);
+				Graphics.SmoothingMode = smoothingMode;
+
+				float lineWidth = emSize / 16;
+				if (FontStyle.Underline)
+				{
+					Graphics.FillRectangle(brush, location.X, location.Y + Ascent + lineWidth, width, lineWidth);
+				}
+				if (FontStyle.Strikethrough)
+				{
+					Graphics.FillRectangle(brush, location.X, location.Y + Ascent * 0.65F, width, lineWidth);
+				}
 			}
 		}
 	}
