@@ -31,9 +31,14 @@ namespace VeldaTia.FormBuilder.Tests
 
         private static int CountPixels(Bitmap bitmap, Color color)
         {
+            return CountPixels(bitmap, color, new Rectangle(0, 0, bitmap.Width, bitmap.Height));
+        }
+
+        private static int CountPixels(Bitmap bitmap, Color color, Rectangle area)
+        {
             int count = 0;
-            for (int y = 0; y < bitmap.Height; y++)
-                for (int x = 0; x < bitmap.Width; x++)
+            for (int y = area.Top; y < area.Bottom; y++)
+                for (int x = area.Left; x < area.Right; x++)
                 {
                     Color c = bitmap.GetPixel(x, y);
                     if (Math.Abs(c.R - color.R) < 40 && Math.Abs(c.G - color.G) < 40 && Math.Abs(c.B - color.B) < 40) count++;
@@ -60,7 +65,9 @@ namespace VeldaTia.FormBuilder.Tests
                 Assert.True(CountPixels(bitmap, SampleForms.LineColor) > 50, "underline");
                 Assert.True(CountPixels(bitmap, SampleForms.BoxColor) > 100, "box");
                 Assert.True(CountPixels(bitmap, SampleForms.LetterColor) > 100, "letter boxes");
-                Assert.True(CountPixels(bitmap, Color.Black) > 200, "labels");
+                // the group's name is printed at the group's place, 10 mm (38 pixels) from the corner
+                Assert.True(CountPixels(bitmap, Color.Black, new Rectangle(34, 34, 100, 24)) > 40, "group name");
+                Assert.Equal(0, CountPixels(bitmap, Color.Black, new Rectangle(0, 0, 30, 30)));
             }
         }
 
@@ -81,7 +88,11 @@ namespace VeldaTia.FormBuilder.Tests
 
             using (PdfDocument pdf = PdfDocument.Open(stream.ToArray()))
             {
-                string[] words = pdf.GetPage(1).GetWords().Select(w => w.Text).ToArray();
+                UglyToad.PdfPig.Content.Word[] pageWords = pdf.GetPage(1).GetWords().ToArray();
+                string[] words = pageWords.Select(w => w.Text).ToArray();
+                // the word marked <Bold> prints in the theme's bold inline style
+                Assert.Contains("Bold", pageWords.First(w => w.Text == "clearly").Letters[0].FontName);
+                Assert.DoesNotContain("Bold", pageWords.First(w => w.Text == "Please").Letters[0].FontName);
                 foreach (string word in new[] { "Surname", "Street", "Postcode", "Agreed", "Please", "clearly", "Sign" })
                     Assert.Contains(word, words);
                 AcroForm form;

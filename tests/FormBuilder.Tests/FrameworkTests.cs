@@ -1,0 +1,159 @@
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Resources;
+using System.Windows.Forms;
+using VeldaTia.Collections;
+using VeldaTia.FileFormats;
+using VeldaTia.FormBuilder.Model;
+using VeldaTia.Forms.SplashScreen;
+using VeldaTia.ResXGen;
+using VeldaTia.Util;
+using Xunit;
+
+namespace VeldaTia.FormBuilder.Tests
+{
+    [Collection(ProgramCollection.NAME)]
+    public class FrameworkTests
+    {
+        private static string CreateFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "formbuilder-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static void SaveImage(string path, int width, Color color)
+        {
+            using (Bitmap bitmap = new Bitmap(width, 16))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap)) graphics.Clear(color);
+                bitmap.Save(path, ImageFormat.Png);
+            }
+        }
+
+        [Fact]
+        public void ResXGeneratorWritesStringsAndImagesThatReadBack()
+        {
+            string folder = CreateFolder();
+            SaveImage(Path.Combine(folder, "logo.png"), 24, Color.Red);
+            File.WriteAllText(Path.Combine(folder, "input.xml"),
+                "<ResXGeneratorInput xmlns='http://www.veldatia.com/xmlns/DotNetUtil/1.1/ResXGenerator'><ResourceDefs>" +
+                "<SimpleResourceDef name='Greeting'><Value>Hello</Value></SimpleResourceDef>" +
+                "<SimpleResourceDef name='Logo'><Type>System.Drawing.Bitmap</Type><Location>logo.png</Location></SimpleResourceDef>" +
+                "</ResourceDefs></ResXGeneratorInput>");
+            string resx = Path.Combine(folder, "out", "Test.resx");
+            string resources = Path.Combine(folder, "out", "Test.resources");
+
+            new ResXGenerator().GenerateResources(Path.Combine(folder, "input.xml"), resx, resources);
+
+            foreach (IResourceReader reader in new IResourceReader[] { new ResXResourceReader(resx), new ResourceReader(resources) })
+            {
+                Hashtable read = new Hashtable();
+                foreach (DictionaryEntry entry in reader) read[entry.Key] = entry.Value;
+                reader.Close();
+                Assert.Equal("Hello", read["Greeting"]);
+                Assert.Equal(24, ((Bitmap) read["Logo"]).Width);
+            }
+        }
+
+        [Fact]
+        public void ComplexResourceDefHandsItsImagesToTheImageListHandler()
+        {
+            // Mono can neither serialize an ImageListStreamer nor read one back into another list:
+            // the resource is checked as the handler hands it on
+            string folder = CreateFolder();
+            SaveImage(Path.Combine(folder, "one.png"), 16, Color.Green);
+            SaveImage(Path.Combine(folder, "two.png"), 16, Color.Blue);
+            ResXGeneratorInput input = new ResXGenerator().LoadResXGeneratorInput(new StringReader(
+                "<ResXGeneratorInput xmlns='http://www.veldatia.com/xmlns/DotNetUtil/1.1/ResXGenerator'><ResourceDefs>" +
+                "<ComplexResourceDef name='Icons'><Type>System.Windows.Forms.ImageList</Type><DefaultSubType>System.Drawing.Bitmap</DefaultSubType><ResourceDefs>" +
+                "<SimpleResourceDef><Location>one.png</Location></SimpleResourceDef><SimpleResourceDef><Location>two.png</Location></SimpleResourceDef>" +
+                "</ResourceDefs></ComplexResourceDef></ResourceDefs></ResXGeneratorInput>"));
+            Hashtable loaders = new Hashtable();
+            loaders["System.Drawing.Bitmap"] = new VeldaTia.ResXGen.Loaders.BitmapResourceLoader();
+            Hashtable handlers = new Hashtable();
+            handlers["System.Windows.Forms.ImageList"] = new VeldaTia.ResXGen.Handlers.ImageListResourceHandler();
+
+            IDictionary data = ((IResourceDef) input.ResourceDefs[0]).GetData(loaders, handlers, folder);
+
+            Assert.IsType<ImageListStreamer>(data["Icons"]);
+        }
+
+        [Fact]
+        public void SetsKeepNoDuplicates()
+        {
+            ISet hashSet = new VeldaTia.Collections.HashSet(new[] { "b", "a", "b" });
+            ISet sortedSet = new VeldaTia.Collections.SortedSet(new[] { "b", "a", "b" });
+            Assert.Equal(2, hashSet.Count);
+            Assert.Equal(2, sortedSet.Count);
+            Assert.False(hashSet.Add("a"));
+            Assert.Equal("a,b", TypedCollection.Join(sortedSet, ","));
+        }
+
+        [Fact]
+        public void TypedCollectionsRefuseOtherTypesAndNull()
+        {
+            IList elements = new ElementList();
+            elements.Add(new Text("text"));
+            Assert.Throws<ArgumentException>(() => elements.Add("not an element"));
+            Assert.Throws<ArgumentNullException>(() => elements.Add(null));
+            Assert.Throws<ArgumentException>(() => elements[0] = 42);
+            Assert.Single(elements);
+        }
+
+        [Fact]
+        public void CsvValuesAreQuotedWithQuotesDoubled()
+        {
+            string path = Path.Combine(CreateFolder(), "out.csv");
+            StringCollection header = new StringCollection();
+            header.AddRange(new[] { "Name", "Comment" });
+            StringCollection row = new StringCollection();
+            row.AddRange(new[] { "Smith, John", "said \"hi\"" });
+
+            CommaSeparatedValuesFileFormatHelper.CreateFile(path, header, new[] { row });
+
+            Assert.Equal(new[] { "\"Name\",\"Comment\"", "\"Smith, John\",\"said \"\"hi\"\"\"" }, File.ReadAllLines(path));
+            Assert.True(CommaSeparatedValuesFileFormatHelper.IsFileFormat("Data.CSV"));
+        }
+
+        [Fact]
+        public void SerialNumbersThatTheKeyDoesNotVerifyAreRefused()
+        {
+            string checkKey = VeldaTia.Forms.Application.Instance.ResourceManager.GetString("SerialNumberCheckKey");
+            // two bytes of length, the licence data, then a signature of the key's size
+            byte[] serial = new byte[2 + 8 + 256];
+            serial[1] = 8;
+            new Random(1).NextBytes(serial);
+            serial[0] = 0;
+            serial[1] = 8;
+            string unsigned = Convert.ToBase64String(serial);
+
+            Assert.False(SerialNumberUtils.CheckSerialNumber(null, checkKey));
+            Assert.False(SerialNumberUtils.CheckSerialNumber("", checkKey));
+            Assert.False(SerialNumberUtils.CheckSerialNumber("not base64 at all!", checkKey));
+            Assert.False(SerialNumberUtils.CheckSerialNumber(unsigned, checkKey));
+            Assert.False(SerialNumberUtils.CheckSerialNumber(unsigned.Substring(0, unsigned.Length - 8) + "AAAAAAA=", checkKey));
+            Assert.False(SerialNumberUtils.CheckSerialNumber(unsigned, ""));
+        }
+
+        [Fact]
+        public void TrialCountsDaysFromTheFirstRunAndNeverBelowZero()
+        {
+            string product = "FormBuilderTest" + Guid.NewGuid().ToString("N");
+            RegistryAccess registry = new RegistryAccess("VeldaTia", product);
+
+            Assert.Equal(30, SerialNumberUtils.GetNumDaysLeft(product, 30));
+            Assert.Equal(30, SerialNumberUtils.GetNumDaysLeft(product, 30));
+            registry.SetStringRegistryValue("TrialStart", DateTime.Today.AddDays(-12).ToString("yyyy-MM-dd"));
+            Assert.Equal(18, SerialNumberUtils.GetNumDaysLeft(product, 30));
+            registry.SetStringRegistryValue("TrialStart", DateTime.Today.AddDays(-45).ToString("yyyy-MM-dd"));
+            Assert.Equal(0, SerialNumberUtils.GetNumDaysLeft(product, 30));
+            registry.SetStringRegistryValue("TrialStart", "tomorrow, honestly");
+            Assert.Equal(0, SerialNumberUtils.GetNumDaysLeft(product, 30));
+        }
+    }
+}
