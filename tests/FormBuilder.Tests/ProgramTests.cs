@@ -32,7 +32,8 @@ namespace VeldaTia.FormBuilder.Tests
         [Fact]
         public void StartsPastTheTrialToTheMainWindowWithTips()
         {
-            Assert.Contains("30 days left", m_program.RegistrationText);
+            // the trial counts from the first start on this machine
+            Assert.Matches(@"You have ([1-9]|[12][0-9]|30) days left", m_program.RegistrationText);
             Assert.True(m_program.InvalidKeyRefused);
             Assert.True(m_program.TipsShownAtStartup);
             VeldaTia.Forms.Application application = VeldaTia.Forms.Application.Instance;
