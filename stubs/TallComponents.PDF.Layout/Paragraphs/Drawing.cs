@@ -10,17 +10,14 @@ namespace TallComponents.PDF.Layout.Paragraphs
     /// </summary>
     public class Drawing
     {
-        private readonly double m_width;
         private readonly double m_height;
         private readonly ShapeCollection m_shapes = new ShapeCollection();
 
+        /// <param name="width">the width in points (the page's size is set by its section)</param>
         public Drawing(double width, double height)
         {
-            m_width = width;
             m_height = height;
         }
-
-        public double Width { get { return m_width; } }
 
         public double Height { get { return m_height; } }
 

@@ -18,8 +18,6 @@ namespace TallComponents.PDF.Layout.Pens
             m_width = width;
         }
 
-        public Color Color { get { return m_color; } }
-
         public double Width
         {
             get { return m_width; }
