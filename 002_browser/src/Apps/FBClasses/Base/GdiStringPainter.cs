@@ -11,6 +11,8 @@ namespace VeldaTia.FormBuilder.Generator
 	/// </summary>
 	public class GdiStringPainter : AbstractStringPainter
 	{
+		private const float PATH_SCALE = 100F;
+
 		private Graphics m_graphics;
 
 		public GdiStringPainter(Graphics graphics, FontStyle fontStyle, ParagraphStyle paragraphStyle)
@@ -27,6 +29,11 @@ namespace VeldaTia.FormBuilder.Generator
 			get { return m_graphics; }
 		}
 
+		private static PointF Scale(PointF point)
+		{
+			return new PointF(point.X * PATH_SCALE, point.Y * PATH_SCALE);
+		}
+
 		protected override void DrawText(string text, PointF location, float width, float wordSpacing)
 		{
 			Color color = IsHighlight ? SystemColors.HighlightText : FontStyle.Color;
@@ -36,6 +43,7 @@ namespace VeldaTia.FormBuilder.Generator
 			}
 			// Text is drawn as a path: libgdiplus places DrawString text in pixels whatever the
 			// page unit, while paths are placed like the other shapes, in millimetres here.
+			// The path is laid out PATH_SCALE times larger, as glyph advances are rounded to whole units.
 			float emSize = Font.SizeInPoints * 25.4F / 72F;
 			int style = (int) (Font.Style & (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
 			using (GraphicsPath path = new GraphicsPath())
@@ -44,11 +52,15 @@ namespace VeldaTia.FormBuilder.Generator
 				if (wordSpacing > 0)
 				{
 					ForEachWord(text, location, wordSpacing, (word, wordLocation) =>
-						path.AddString(word, Font.FontFamily, style, emSize, wordLocation, StringFormat));
+						path.AddString(word, Font.FontFamily, style, emSize * PATH_SCALE, Scale(wordLocation), StringFormat));
 				}
 				else
 				{
-					path.AddString(text, Font.FontFamily, style, emSize, location, StringFormat);
+					path.AddString(text, Font.FontFamily, style, emSize * PATH_SCALE, Scale(location), StringFormat);
+				}
+				using (Matrix shrink = new Matrix(1F / PATH_SCALE, 0, 0, 1F / PATH_SCALE, 0, 0))
+				{
+					path.Transform(shrink);
 				}
 				SmoothingMode smoothingMode = Graphics.SmoothingMode;
 				Graphics.SmoothingMode = SmoothingMode.AntiAlias;
