@@ -16,7 +16,6 @@ namespace TallComponents.PDF.Layout.Shapes
         private Color m_textColor = Color.Black;
         private bool m_underline;
         private bool m_strikeout;
-        private double m_wordSpacing;
 
         /// <param name="x">left end of the baseline</param>
         /// <param name="y">baseline</param>
@@ -48,13 +47,6 @@ namespace TallComponents.PDF.Layout.Shapes
             set { m_strikeout = value; }
         }
 
-        /// <summary>Extra space (points) added after each space, to justify the line.</summary>
-        public double WordSpacing
-        {
-            get { return m_wordSpacing; }
-            set { m_wordSpacing = value; }
-        }
-
         internal override void Render(RenderContext context)
         {
             XFontStyleEx style = (m_font.Bold ? XFontStyleEx.Bold : XFontStyleEx.Regular) | (m_font.Italic ? XFontStyleEx.Italic : XFontStyleEx.Regular);
@@ -62,25 +54,7 @@ namespace TallComponents.PDF.Layout.Shapes
             if (m_strikeout) style |= XFontStyleEx.Strikeout;
             XFont font = new XFont(m_font.FamilyName, m_fontSize, style);
             XBrush brush = new XSolidBrush(ToXColor(m_textColor, OpacityFraction));
-            double baseline = context.Top(m_y);
-            if (m_wordSpacing <= 0)
-            {
-                context.Graphics.DrawString(m_text, font, brush, m_x, baseline, XStringFormats.BaseLineLeft);
-                return;
-            }
-            // justified: draw word by word, widening each space
-            double x = m_x;
-            string[] words = m_text.Split(' ');
-            double space = context.Graphics.MeasureString(" ", font).Width + m_wordSpacing;
-            foreach (string word in words)
-            {
-                if (word.Length > 0)
-                {
-                    context.Graphics.DrawString(word, font, brush, x, baseline, XStringFormats.BaseLineLeft);
-                    x += context.Graphics.MeasureString(word, font).Width;
-                }
-                x += space;
-            }
+            context.Graphics.DrawString(m_text, font, brush, m_x, context.Top(m_y), XStringFormats.BaseLineLeft);
         }
     }
 }

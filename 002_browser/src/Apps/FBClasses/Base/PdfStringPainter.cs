@@ -38,14 +38,24 @@ namespace VeldaTia.FormBuilder.Generator
 
 		protected override void DrawText(string text, PointF location, float width, float wordSpacing)
 		{
+			if (wordSpacing > 0)
+			{
+				ForEachWord(text, location, wordSpacing, (word, wordLocation) => AddText(word, wordLocation));
+			}
+			else
+			{
+				AddText(text, location);
+			}
+		}
+
+		private void AddText(string text, PointF location)
+		{
 			TallComponents.PDF.Layout.Fonts.Font font = GetFont(StandardFont, FontStyle.Style);
-			double x = Points(location.X);
 			double baseline = m_drawing.Height - Points(location.Y + Ascent);
-			TextShape shape = new TextShape(x, baseline, text, font, FontStyle.Size);
+			TextShape shape = new TextShape(Points(location.X), baseline, text, font, FontStyle.Size);
 			shape.TextColor = FontStyle.Color;
 			shape.Underline = FontStyle.Underline;
 			shape.Strikeout = FontStyle.Strikethrough;
-			shape.WordSpacing = Points(wordSpacing);
 			m_drawing.Shapes.Add(shape);
 		}
 
