@@ -39,14 +39,6 @@ namespace VeldaTia.Model {
       return result != 0 ? result : String.CompareOrdinal(ID, other.ID);
     }
 
-    public override int GetHashCode() {
-      return base.GetHashCode();
-    }
-
-    public override bool Equals(Object obj) {
-      return base.Equals(obj);
-    }
-
     public override String ToString() {
       return base.ToString() + "[Name='" + Name + "']";
     }
