@@ -96,6 +96,36 @@ namespace VeldaTia.FormBuilder.Tests
         }
 
         [Fact]
+        public void ALastPageWithFewerFilledColumnsIsStillAPage()
+        {
+            Document oneColumn = CreateTextDocument(3);
+            oneColumn.NumColumns = 2;
+            DocumentGen oneColumnGen = new DocumentGen(oneColumn);
+            Assert.Equal(1, oneColumnGen.PageCount);
+            Assert.Equal(3, ElementsOnPage(oneColumnGen, 0).Count());
+
+            Document full = CreateTextDocument(80);
+            full.NumColumns = 2;
+            int perColumn = new DocumentGen(full).GetColumns(0)[0].Elements.Count;
+            Document threeColumns = CreateTextDocument(2 * perColumn + 1);
+            threeColumns.NumColumns = 2;
+            DocumentGen gen = new DocumentGen(threeColumns);
+            Assert.Equal(2, gen.PageCount);
+
+            MemoryStream stream = new MemoryStream();
+            gen.WritePdf(stream);
+            using (PdfDocument pdf = PdfDocument.Open(stream.ToArray()))
+            {
+                Assert.Equal(2, pdf.NumberOfPages);
+                string[] words = pdf.GetPages().SelectMany(page => page.GetWords()).Select(w => w.Text).ToArray();
+                foreach (Element element in threeColumns.Elements)
+                {
+                    Assert.Contains(((Text) element).Content.Split(' ')[0], words);
+                }
+            }
+        }
+
+        [Fact]
         public void PaperSizeAndMarginsPlaceTheContent()
         {
             Document narrow = CreateTextDocument(1);

@@ -1,14 +1,18 @@
 using System;
 using System.Collections;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using VeldaTia.Collections;
 using VeldaTia.FileFormats;
 using VeldaTia.FormBuilder.Model;
+using VeldaTia.Forms;
+using VeldaTia.Forms.Controls;
 using VeldaTia.Forms.SplashScreen;
 using VeldaTia.ResXGen;
 using VeldaTia.Util;
@@ -103,6 +107,69 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.Throws<ArgumentNullException>(() => elements.Add(null));
             Assert.Throws<ArgumentException>(() => elements[0] = 42);
             Assert.Single(elements);
+        }
+
+        private class NumberDictionary : TypedDictionary
+        {
+            protected override Type ValidValueType
+            {
+                get { return typeof(int); }
+            }
+        }
+
+        [Fact]
+        public void TypedDictionaryIndexerAddsAndReplacesValuesOfItsType()
+        {
+            IDictionary numbers = new NumberDictionary();
+            numbers["one"] = 1;
+            numbers["one"] = 11;
+            numbers["two"] = 2;
+
+            Assert.Equal(11, numbers["one"]);
+            Assert.Equal(2, numbers.Count);
+            Assert.Throws<ArgumentException>(() => numbers["three"] = "3");
+            Assert.Throws<ArgumentNullException>(() => numbers["one"] = null);
+            Assert.Equal(11, numbers["one"]);
+        }
+
+        [Fact]
+        public void ProgressDialogMovesItsBarToTheReportedProgress()
+        {
+            using (ProgressDialog dialog = new ProgressDialog())
+            {
+                BackgroundWorker worker = new BackgroundWorker();
+                worker.WorkerReportsProgress = true;
+                dialog.BackgroundWorker = worker;
+
+                worker.ReportProgress(40);
+
+                Assert.Equal(ProgressBarStyle.Blocks, dialog.ProgressBar.Style);
+                Assert.Equal(40, dialog.ProgressBar.Value);
+            }
+        }
+
+        [Fact]
+        public void ColorPickerComboOpensItsPaletteAndTakesTheColourPicked()
+        {
+            using (Form form = new Form())
+            {
+                ColorPickerCombo combo = new ColorPickerCombo();
+                form.Controls.Add(combo);
+                form.Show();
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+
+                typeof(ComboBox).GetMethod("OnDropDown", flags).Invoke(combo, new object[] { EventArgs.Empty });
+                Assert.True(combo.ColorPanel.Parent.Visible);
+                Assert.Equal(combo.ColorPanel.GetPreferredSize(Size.Empty), combo.ColorPanel.Size);
+                Assert.True(combo.ColorPanel.Width > 100 && combo.ColorPanel.Height > 50, combo.ColorPanel.Size.ToString());
+
+                // the first cell of the second row of the palette
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, 23, 0);
+                typeof(Control).GetMethod("OnMouseUp", flags).Invoke(combo.ColorPanel, new object[] { click });
+                Assert.False(combo.ColorPanel.Parent.Visible);
+                Assert.True(combo.HasColor);
+                Assert.Equal(Color.Red.ToArgb(), combo.SelectedColor.ToArgb());
+            }
         }
 
         [Fact]

@@ -72,6 +72,39 @@ namespace VeldaTia.FormBuilder.Tests
         }
 
         [Fact]
+        public void InlineStyledWordKeepsTheSpaceBeforeIt()
+        {
+            Theme theme = SampleForms.CreateTheme();
+            Text text = new Text("Note");
+            text.Content = "Complete every section in <Bold>dark ink</Bold> and hand it to the office.";
+            ElementGen gen = Layout(text, theme);
+            TextStyle style = (TextStyle) theme.GetStyle(text);
+            AbstractStringPainter painter = (AbstractStringPainter) PainterGenerator.GetStringPainter(Painter.MeasureGraphics, style.FontStyle, style.ParagraphStyle);
+            float spacePixels = (painter.Measure("a a", 100).Width - painter.Measure("aa", 100).Width) * 300 / 25.4F;
+
+            using (Bitmap bitmap = new Bitmap(2000, 400))
+            {
+                bitmap.SetResolution(300, 300);
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(Color.White);
+                    gen.Print(graphics);
+                }
+                // the blank gaps between the inked columns: one between each two words
+                bool[] inked = Enumerable.Range(0, bitmap.Width).Select(x => CountPixels(bitmap, Color.Black, new Rectangle(x, 0, 1, bitmap.Height)) > 0).ToArray();
+                int first = Array.IndexOf(inked, true), last = Array.LastIndexOf(inked, true);
+                var gaps = new System.Collections.Generic.List<int>();
+                for (int x = first, run = 0; x <= last; x++)
+                {
+                    run = inked[x] ? 0 : run + 1;
+                    if (!inked[x] && inked[x + 1] && run >= spacePixels / 2) gaps.Add(run);
+                }
+                Assert.Equal(11, gaps.Count);
+                Assert.True(gaps[3] >= spacePixels * 0.9, "gap before the styled word: " + gaps[3] + " px, a space is " + spacePixels);
+            }
+        }
+
+        [Fact]
         public void PrintsGroupIntoPdfWithWordsAndFillableFields()
         {
             Theme theme = SampleForms.CreateTheme();

@@ -825,7 +825,7 @@ namespace VeldaTia.Forms.SplashScreen {
        * @param e the paint event arguments
        */
       private void StatusPanelPaintEvent(object sender, PaintEventArgs e) {
-         if (e.ClipRectangle.Width > 0 && m_iActualTicks > 1) {
+         if (e.ClipRectangle.Width > 0 && m_iActualTicks > 1 && m_rProgress.Width > 0) {
             LinearGradientBrush brush =
                new LinearGradientBrush(m_rProgress, m_config.ProgressBarConfig.leftGradient.ToColor(),
                   m_config.ProgressBarConfig.rightGradient.ToColor(), LinearGradientMode.Horizontal);

@@ -86,7 +86,9 @@ namespace VeldaTia.Collections {
 
       protected override void OnSet(object key, object oldValue, object newValue) {
          CheckKeyArgument("key", key);
-         CheckValueArgument("oldValue", oldValue);
+         if (oldValue != null) {
+            CheckValueArgument("oldValue", oldValue);
+         }
          CheckValueArgument("newValue", newValue);
       }
 

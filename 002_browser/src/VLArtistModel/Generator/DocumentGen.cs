@@ -131,6 +131,10 @@ namespace VeldaTia.FormBuilder.Model.Generator
         }
       }
 
+      while (m_columns.Count % m_numColumns != 0)
+      {
+        NewColumn(); // the last page has all its columns, even when its elements fill fewer
+      }
       foreach (Page column in m_columns)
       {
         column.ProcessPage(graphics);

@@ -111,6 +111,13 @@ namespace VeldaTia.Forms.Controls
 			}
 		}
 
+		protected override void OnDropDown(EventArgs e)
+		{
+			// Mono sends no CBN_DROPDOWN but raises DropDown when the empty combo is clicked
+			base.OnDropDown(e);
+			ShowDropDown();
+		}
+
 		static int HIWORD(int n)
 		{
 			return ((n >> 16) & 0xffff);

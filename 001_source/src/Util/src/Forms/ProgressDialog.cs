@@ -168,6 +168,10 @@ namespace VeldaTia.Forms {
     }
 
     private void handleBackgroundWorkerProgressChanged(Object sender, ProgressChangedEventArgs e) {
+      m_progressBar.Style = ProgressBarStyle.Blocks;
+      m_progressBar.Minimum = 0;
+      m_progressBar.Maximum = 100;
+      m_progressBar.Value = e.ProgressPercentage;
     }
 
     private void handleBackgroundWorkerRunWorkerCompleted(Object sender, RunWorkerCompletedEventArgs e) {

@@ -15,18 +15,21 @@ namespace VeldaTia.FormBuilder.Generator
 	public abstract class AbstractStringPainter : Painter, IStringPainter
 	{
 		private static readonly Graphics g_pixelGraphics = CreatePixelGraphics();
+		private const float MEASURE_SCALE = 100F; // glyph advances are rounded to whole pixels: measure a larger font
 
 		private FontStyle m_fontStyle;
 		private ParagraphStyle m_paragraphStyle;
 		private StringFormat m_stringFormat = new StringFormat(StringFormat.GenericTypographic);
 		private bool m_isHighlight;
 		private Font m_font;
+		private Font m_measureFont;
 
 		protected AbstractStringPainter(FontStyle fontStyle, ParagraphStyle paragraphStyle)
 		{
 			m_fontStyle = fontStyle;
 			m_paragraphStyle = paragraphStyle;
 			m_font = new Font(fontStyle.Family, fontStyle.Size, DrawingFontStyle, GraphicsUnit.Point);
+			m_measureFont = new Font(fontStyle.Family, fontStyle.Size * MEASURE_SCALE, DrawingFontStyle, GraphicsUnit.Point);
 		}
 
 		private static Graphics CreatePixelGraphics()
@@ -168,7 +171,7 @@ namespace VeldaTia.FormBuilder.Generator
 			{
 				format.FormatFlags |= StringFormatFlags.NoWrap | StringFormatFlags.MeasureTrailingSpaces;
 				format.Trimming = StringTrimming.None;
-				return PixelsToMM(g_pixelGraphics.MeasureString(text, m_font, new PointF(0, 0), format).Width);
+				return PixelsToMM(g_pixelGraphics.MeasureString(text, m_measureFont, new PointF(0, 0), format).Width) / MEASURE_SCALE;
 			}
 		}
 
@@ -199,7 +202,7 @@ namespace VeldaTia.FormBuilder.Generator
 					location.X += Math.Max(0, maxWidth - width);
 					break;
 				case HorizontalAlignment.Justified:
-					int spaces = trimmed.Split(' ').Length - 1;
+					int spaces = trimmed.TrimStart(' ').Split(' ').Length - 1;
 					if (!isLast && spaces > 0 && maxWidth > width)
 					{
 						wordSpacing = (maxWidth - width) / spaces;
@@ -223,14 +226,16 @@ namespace VeldaTia.FormBuilder.Generator
 		protected void ForEachWord(string text, PointF location, float wordSpacing, Action<string, PointF> draw)
 		{
 			float spaceWidth = MeasureWidth("a a") - MeasureWidth("aa");
+			float spacing = 0; // the spaces before the first word are not stretched
 			foreach (string word in text.Split(' '))
 			{
 				if (word.Length > 0)
 				{
 					draw(word, location);
 					location.X += MeasureWidth(word);
+					spacing = wordSpacing;
 				}
-				location.X += spaceWidth + wordSpacing;
+				location.X += spaceWidth + spacing;
 			}
 		}
 	}

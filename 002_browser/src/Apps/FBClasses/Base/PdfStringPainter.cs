@@ -38,14 +38,8 @@ namespace VeldaTia.FormBuilder.Generator
 
 		protected override void DrawText(string text, PointF location, float width, float wordSpacing)
 		{
-			if (wordSpacing > 0)
-			{
-				ForEachWord(text, location, wordSpacing, (word, wordLocation) => AddText(word, wordLocation));
-			}
-			else
-			{
-				AddText(text, location);
-			}
+			// each word where the shared measuring puts it, as the standard font may be narrower than the style's family
+			ForEachWord(text, location, wordSpacing, (word, wordLocation) => AddText(word, wordLocation));
 		}
 
 		private void AddText(string text, PointF location)
