@@ -157,11 +157,12 @@ namespace VeldaTia.FormBuilder.Tests
                 form.Controls.Add(combo);
                 form.Show();
                 BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+                Size palette = combo.ColorPanel.Size;
 
                 typeof(ComboBox).GetMethod("OnDropDown", flags).Invoke(combo, new object[] { EventArgs.Empty });
                 Assert.True(combo.ColorPanel.Parent.Visible);
-                Assert.Equal(combo.ColorPanel.GetPreferredSize(Size.Empty), combo.ColorPanel.Size);
-                Assert.True(combo.ColorPanel.Width > 100 && combo.ColorPanel.Height > 50, combo.ColorPanel.Size.ToString());
+                Assert.Equal(palette, combo.ColorPanel.Size);
+                Assert.True(combo.ColorPanel.Parent.Width >= palette.Width && combo.ColorPanel.Parent.Height >= palette.Height, combo.ColorPanel.Parent.Size.ToString());
 
                 // the first cell of the second row of the palette
                 MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, 23, 0);

@@ -26,6 +26,9 @@ namespace VeldaTia.Forms.Controls
 			
 			ColorPickerPanel panel = new ColorPickerPanel();
 			m_colorPanelHost = new ToolStripControlHost(panel);			
+			m_colorPanelHost.AutoSize = false; // ShowDropDown sizes it: as large as the whole palette
+			DropDownWidth = panel.Width;
+			DropDownHeight = panel.Height;
 			
 			m_dropDown = new ToolStripDropDown();
 			m_dropDown.Items.Add(m_colorPanelHost);

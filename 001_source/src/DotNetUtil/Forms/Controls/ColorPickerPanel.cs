@@ -34,11 +34,6 @@ namespace VeldaTia.Forms.Controls
 			BackColor = SystemColors.Window;
 		}
 
-		public override Size GetPreferredSize(Size proposedSize)
-		{
-			return new Size(COLUMNS * CELL_SIZE, NoneTop + CELL_SIZE);
-		}
-
 		public Color SelectedColor
 		{
 			get { return m_selectedColor; }
