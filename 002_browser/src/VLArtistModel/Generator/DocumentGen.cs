@@ -131,10 +131,7 @@ namespace VeldaTia.FormBuilder.Model.Generator
         }
       }
 
-      while (m_columns.Count % m_numColumns != 0)
-      {
-        NewColumn(); // the last page has all its columns, even when its elements fill fewer
-      }
+      FillPage(); // the last page has all its columns, even when its elements fill fewer
       foreach (Page column in m_columns)
       {
         column.ProcessPage(graphics);
@@ -156,13 +153,19 @@ namespace VeldaTia.FormBuilder.Model.Generator
       m_columnUsedHeight = 0;
     }
 
-    /// <summary>Starts the first column of a new page, leaving the rest of this page empty.</summary>
-    private void NewPage()
+    /// <summary>Adds empty columns until this page has all its columns.</summary>
+    private void FillPage()
     {
       while (m_columns.Count % m_numColumns != 0)
       {
         NewColumn();
       }
+    }
+
+    /// <summary>Starts the first column of a new page, leaving the rest of this page empty.</summary>
+    private void NewPage()
+    {
+      FillPage();
       NewColumn();
     }
     #endregion
