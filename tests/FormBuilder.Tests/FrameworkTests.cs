@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
@@ -47,6 +48,7 @@ namespace VeldaTia.FormBuilder.Tests
             File.WriteAllText(Path.Combine(folder, "input.xml"),
                 "<ResXGeneratorInput xmlns='http://www.veldatia.com/xmlns/DotNetUtil/1.1/ResXGenerator'><ResourceDefs>" +
                 "<SimpleResourceDef name='Greeting'><Value>Hello</Value></SimpleResourceDef>" +
+                "<ComplexResourceDef name='Unknown'><Type>NoSuchType</Type><ResourceDefs><SimpleResourceDef><Location>logo.png</Location></SimpleResourceDef></ResourceDefs></ComplexResourceDef>" +
                 "<SimpleResourceDef name='Logo'><Type>System.Drawing.Bitmap</Type><Location>logo.png</Location></SimpleResourceDef>" +
                 "</ResourceDefs></ResXGeneratorInput>");
             string resx = Path.Combine(folder, "out", "Test.resx");
@@ -61,6 +63,7 @@ namespace VeldaTia.FormBuilder.Tests
                 reader.Close();
                 Assert.Equal("Hello", read["Greeting"]);
                 Assert.Equal(24, ((Bitmap) read["Logo"]).Width);
+                Assert.False(read.ContainsKey("Unknown"));
             }
         }
 
@@ -76,6 +79,7 @@ namespace VeldaTia.FormBuilder.Tests
                 "<ResXGeneratorInput xmlns='http://www.veldatia.com/xmlns/DotNetUtil/1.1/ResXGenerator'><ResourceDefs>" +
                 "<ComplexResourceDef name='Icons'><Type>System.Windows.Forms.ImageList</Type><DefaultSubType>System.Drawing.Bitmap</DefaultSubType><ResourceDefs>" +
                 "<SimpleResourceDef><Location>one.png</Location></SimpleResourceDef><SimpleResourceDef><Location>two.png</Location></SimpleResourceDef>" +
+                "<ComplexResourceDef><Type>NoSuchType</Type></ComplexResourceDef>" +
                 "</ResourceDefs></ComplexResourceDef></ResourceDefs></ResXGeneratorInput>"));
             Hashtable loaders = new Hashtable();
             loaders["System.Drawing.Bitmap"] = new VeldaTia.ResXGen.Loaders.BitmapResourceLoader();
@@ -170,6 +174,43 @@ namespace VeldaTia.FormBuilder.Tests
                 Assert.False(combo.ColorPanel.Parent.Visible);
                 Assert.True(combo.HasColor);
                 Assert.Equal(Color.Red.ToArgb(), combo.SelectedColor.ToArgb());
+
+                // a press on the palette released left of it or below it picks nothing
+                foreach (Point outside in new[] { new Point(-5, 5), new Point(5, palette.Height + 10) })
+                {
+                    click = new MouseEventArgs(MouseButtons.Left, 1, outside.X, outside.Y, 0);
+                    typeof(Control).GetMethod("OnMouseUp", flags).Invoke(combo.ColorPanel, new object[] { click });
+                }
+                Assert.True(combo.ColorPanel.HasColor);
+                Assert.Equal(Color.Red.ToArgb(), combo.ColorPanel.SelectedColor.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void SplashScreenReadsItsConfigurationFileAndLetsItGo()
+        {
+            string path = Path.Combine(CreateFolder(), "splash.xml");
+            using (Stream config = typeof(SplashScreen).Assembly.GetManifestResourceStream("SplashScreenConfig.xml"))
+            using (Stream file = File.Create(path))
+            {
+                config.CopyTo(file);
+            }
+
+            // the file is only read: another reader may hold it, and it is closed once read
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                SplashScreen.ShowSplashScreen(path);
+            }
+            SplashScreen splash = ProgramFixture.WaitForForm<SplashScreen>(f => f.Visible);
+            try
+            {
+                using (new FileStream(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+            }
+            finally
+            {
+                // waits until the splash screen has faded out
+                SplashScreen.CloseForm();
+                ProgramFixture.WaitForForm<Form>(f => !System.Windows.Forms.Application.OpenForms.Cast<Form>().Contains(splash));
             }
         }
 

@@ -51,6 +51,13 @@ namespace VeldaTia.FormBuilder.Tests
             RelativelyOrderedItemOrderer.Instance.OrderItems(items);
 
             Assert.Equal("d e b c a", string.Join(" ", items.Cast<Element>().Select(item => item.Name)));
+            // items their ordering does not relate come in their natural order
+            Assert.Equal("b", ((Element) RelativelyOrderedItemOrderer.Instance.GetLastItem(new[] { Item("b"), Item("a") })).Name);
+            Text z = Item("z");
+            ElementList chains = new ElementList();
+            foreach (Text item in new[] { Item("m"), z, Item("a", new OrderingItem(OrderingItem.OrderingMethod.ImmediatelyBefore, z.ID)) }) chains.Add(item);
+            RelativelyOrderedItemOrderer.Instance.OrderItems(chains);
+            Assert.Equal("a z m", string.Join(" ", chains.Cast<Element>().Select(item => item.Name)));
         }
 
         [Fact]
@@ -78,6 +85,35 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.True(paragraph.Lines.Count >= 2);
             Assert.All(paragraph.Lines, line => Assert.True(line.Area.Width <= fullWidth / 2));
             Assert.Equal(text, string.Concat(paragraph.Lines.Select(line => line.Text)));
+            // a painter of a text style without inline styles measures in the text style
+            Assert.Equal(paragraph.Measure(text, fullWidth / 2).Height, new ParagraphPainter(Painter.MeasureGraphics, style).Measure(text, fullWidth / 2).Height, 3);
+        }
+
+        [Fact]
+        public void GroupRepeatedAsTableHasAHeaderColumnForEachColumnOfItsRows()
+        {
+            Theme theme = SampleForms.CreateTheme();
+            FieldStyle line = (FieldStyle) theme.Styles.FindByName("Line");
+            Group contact = new Group("Contact");
+            contact.Elements.Add(SampleForms.CreateField("Telephone", line, 12));
+            Group members = new Group("Members");
+            members.RepeatAsTable = true;
+            members.RepeatCount = 2;
+            members.Elements.Add(SampleForms.CreateField("Name", line, 20));
+            members.Elements.Add(contact);
+            // a group with no visual style of its own gives its elements to the table
+            Group address = new Group("Address");
+            address.HasVisualStyle = false;
+            address.Elements.Add(SampleForms.CreateField("Street", line, 20));
+            members.Elements.Add(address);
+            SampleForms.KeepOrder(members);
+
+            GroupGen gen = new GroupGen(members, theme, false);
+            gen.EstimateSize(Painter.MeasureGraphics, 150);
+
+            Assert.Equal(3, gen.HeaderElements.Count);
+            Assert.All(gen.ElementGenLists.Cast<ElementGenList>(), row => Assert.Equal(3, row.Count));
+            Assert.Equal("Street", gen.HeaderElements[2].Element.Name);
         }
 
         [Fact]

@@ -22,7 +22,12 @@ namespace VeldaTia.FormBuilder.Tests
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
 
             VeldaTia.Forms.Application.SaveObjectToXml(document, path);
-            Document loaded = (Document) VeldaTia.Forms.Application.LoadObjectFromXml(typeof(Document), path);
+            Document loaded;
+            // loading only reads the file: another reader may hold it
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                loaded = (Document) VeldaTia.Forms.Application.LoadObjectFromXml(typeof(Document), path);
+            }
             File.Delete(path);
 
             Assert.Equal("Order form", loaded.Name);
@@ -87,6 +92,10 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.Equal(newTheme.Guid, document.Theme.Guid);
             Assert.Equal(newTheme.Styles.FindByName("Line").Guid, group.Elements[0].Style);
             Assert.Equal(Guid.Empty, group.Elements[1].Style);
+
+            Document themeless = new Document("New");
+            themeless.RefreshTheme(themes);
+            Assert.Null(themeless.Theme);
         }
 
         [Fact]

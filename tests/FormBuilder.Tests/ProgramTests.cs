@@ -2,6 +2,7 @@ using System;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using UglyToad.PdfPig;
@@ -41,6 +42,13 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.True(application.DisplayInfo.Tips.Count > 1);
             Assert.NotNull(application.DisplayInfo["MainForm"]["MainMenu"].HelpMessage);
             Assert.Same(application.MainForm, m_program.MainForm);
+
+            // help set up again after the display resources change: on a new tool-tip
+            ToolTip first = m_program.MainForm.ToolTip;
+            m_program.Ui(() => typeof(BaseForm).GetMethod("ReinitializeHelp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(m_program.MainForm, null));
+            Assert.NotSame(first, m_program.MainForm.ToolTip);
+            Control mainMenu = m_program.MainForm.Controls.Find("MainMenu", true).Single();
+            Assert.NotEmpty(m_program.Ui(() => m_program.MainForm.ToolTip.GetToolTip(mainMenu)));
         }
 
         [Fact]

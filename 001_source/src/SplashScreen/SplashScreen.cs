@@ -194,12 +194,13 @@ namespace VeldaTia.Forms.SplashScreen {
             stream = GetDefaultConfigStream();
          }
          else {
-            stream = new FileStream(configFile, FileMode.Open, FileAccess.ReadWrite);
+            stream = new FileStream(configFile, FileMode.Open, FileAccess.Read);
          }
 
          m_resourceManager = resourceManager;
-         TextReader reader = new StreamReader(stream);
-         Initialize(reader, persistenceType);
+         using (TextReader reader = new StreamReader(stream)) {
+            Initialize(reader, persistenceType);
+         }
       }
 
       /**

@@ -124,7 +124,9 @@ namespace VeldaTia.FormBuilder.Model {
 		/// be called after deserializing, or making changes to a theme.
 		/// </summary>
 		public void RefreshTheme(ThemeList themes) {
-			SwitchTheme(Theme, themes);
+			if (Theme != null) {
+				SwitchTheme(Theme, themes);
+			}
 		}
 
         /// <summary>

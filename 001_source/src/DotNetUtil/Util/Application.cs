@@ -139,7 +139,7 @@ namespace VeldaTia.Forms {
                     g_logger.Debug("Loading {0}: {1}...", objectType, path);
 
                     XmlSerializer ser = new XmlSerializer(objectType);
-                    using (var fs = new FileStream(path, FileMode.Open)) {
+                    using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read)) {
                         obj = ser.Deserialize(fs);
                     }
                 }
@@ -189,7 +189,7 @@ namespace VeldaTia.Forms {
                 }
                 
                 XmlSerializer serializer = new XmlSerializer(typeof(ApplicationDisplayInfo));
-                using( var stream = new FileStream(this.DisplayInfoPath, FileMode.Open) ) {
+                using( var stream = new FileStream(this.DisplayInfoPath, FileMode.Open, FileAccess.Read) ) {
                     this.m_displayInfo = (ApplicationDisplayInfo)serializer.Deserialize(stream);
                 }
                 

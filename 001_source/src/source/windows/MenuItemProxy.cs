@@ -158,7 +158,10 @@ namespace VeldaTia.Forms
 		{
 			if (disposing)
 			{
-				MenuItem.Dispose();
+				if (MenuItem != null)
+				{
+					MenuItem.Dispose();
+				}
 				m_menuItem = null;
 				IList clones = new ArrayList();
 				MenuItem item;

@@ -529,6 +529,7 @@ namespace VeldaTia.Forms
       ToolTip.RemoveAll();
       Components.Remove(ToolTip);
       ToolTip.Dispose();
+      m_toolTip = new ToolTip();
 
       // Remove any help started for each control
       foreach (Control control in Controls)

@@ -120,6 +120,8 @@ namespace VeldaTia.ResXGen {
 
                 IDictionary resData = resDef.GetData(
                     resourceLoadersByType, resourceHandlersByType, baseDir);
+                if (resData == null)
+                    continue;
 
                 foreach (string name in resData.Keys)
                 {

@@ -294,7 +294,7 @@ namespace VeldaTia.FormBuilder.Generator
 		
 		public AbstractStringPainter GetPainter(TextStyle.InlineStyle inlineStyle)
 		{
-			if (m_textStyle == null)
+			if (m_textStyle == null || m_inlineStyles == null)
 				return m_stringPainter;
 			FontStyle fontStyle = m_inlineStyles.GetInlineStyle(((object)inlineStyle).ToString());
 			if (fontStyle == null)

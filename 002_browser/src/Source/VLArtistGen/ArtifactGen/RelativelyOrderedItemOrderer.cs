@@ -372,7 +372,8 @@ namespace VeldaTia.FormBuilder.Generator
 
 		private bool IsItemBefore(IRelativelyOrderedItem item, IRelativelyOrderedItem other)
 		{
-			return IsItemBeforeAfter(item, other, true);
+			// chains keep the order of their first items unless the ordering properties relate them
+			return CompareOrdering(item, other) < 0 || CompareOrdering(other, item) > 0;
 		}
 
 		private bool IsItemBeforeAfter(IRelativelyOrderedItem item, IRelativelyOrderedItem other, bool isBefore)
@@ -380,7 +381,8 @@ namespace VeldaTia.FormBuilder.Generator
 			bool before = isBefore ? (item.CompareTo(other) < 0) : (item.CompareTo(other) > 0);
 			int orderComparison = CompareOrdering(item, other);
 			int otherOrderComparison = CompareOrdering(other, item);
-			return (isBefore ? (orderComparison < 0 || otherOrderComparison > 0) : (orderComparison > 0 || otherOrderComparison < 0));
+			return (isBefore ? (orderComparison < 0 || otherOrderComparison > 0) : (orderComparison > 0 || otherOrderComparison < 0))
+				|| (orderComparison == 0 && otherOrderComparison == 0 && before);
 		}
 
 		private int CompareOrdering(IRelativelyOrderedItem item, IRelativelyOrderedItem other)

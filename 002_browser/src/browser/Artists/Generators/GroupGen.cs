@@ -76,38 +76,35 @@ namespace VeldaTia.FormBuilder.Model.Generator
 
 			if (element is Group)
 			{
-				if (repeatIndex >= 0)
+				Group group = (Group)element;
+			
+				if (group.HasVisualStyle)
 				{
-					Group group = (Group)element;
-				
-					if (group.HasVisualStyle)
+					if (repeatIndex >= 0)
 					{
-						if (repeatIndex >= 0)
-						{
-							GroupGen groupGen = new GroupGen(group, theme, DefaultFieldStyle, Fillable);
-							groupGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
+						GroupGen groupGen = new GroupGen(group, theme, DefaultFieldStyle, Fillable);
+						groupGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
 
-							elementGenList.Add(groupGen);
-						}
-						else
-						{
-							ElementGen textElementGen = ElementGen.FromElement(new Text(""), theme, Fillable);
-							textElementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
-
-							elementGenList.Add(textElementGen);
-						}
+						elementGenList.Add(groupGen);
 					}
 					else
 					{
-						g_logger.Debug("Ordering items: {0}", group.Name);
-						RelativelyOrderedItemOrderer.Instance.OrderItems(group.Elements);
-						g_logger.Debug("Done ordering items: {0}", group.Name);
+						ElementGen textElementGen = ElementGen.FromElement(new Text(""), theme, Fillable);
+						textElementGen.DefaultEntryMethod = Group.EntryMethod != Element.EntryMethods.Default ? Group.EntryMethod : DefaultEntryMethod;
 
-						foreach (Element childElement in group.Elements)
-						{
-							AddElement(childElement, theme, repeatIndex);
-						}	
+						elementGenList.Add(textElementGen);
 					}
+				}
+				else
+				{
+					g_logger.Debug("Ordering items: {0}", group.Name);
+					RelativelyOrderedItemOrderer.Instance.OrderItems(group.Elements);
+					g_logger.Debug("Done ordering items: {0}", group.Name);
+
+					foreach (Element childElement in group.Elements)
+					{
+						AddElement(childElement, theme, repeatIndex);
+					}	
 				}
 			}
 			else if (element is Field)

@@ -81,6 +81,10 @@ namespace VeldaTia.ResXGen.ResourceDefs
 				}
 
 				IDictionary resData = resDef.GetData(resourceLoadersByType, resourceHandlersByType, baseLocation);
+				if (resData == null)
+				{
+					continue;
+				}
 
 				foreach (object obj in resData.Values)
 				{
