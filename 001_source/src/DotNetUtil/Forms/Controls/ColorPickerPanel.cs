@@ -77,14 +77,18 @@ namespace VeldaTia.Forms.Controls
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
 			base.OnMouseUp(e);
-			if (e.Y >= NoneTop && ClientRectangle.Contains(e.Location))
+			if (!ClientRectangle.Contains(e.Location))
+			{
+				return;
+			}
+			if (e.Y >= NoneTop)
 			{
 				m_hasColor = false;
 			}
 			else
 			{
 				int index = (e.Y / CELL_SIZE) * COLUMNS + e.X / CELL_SIZE;
-				if (e.X < 0 || e.Y < 0 || e.X >= COLUMNS * CELL_SIZE || index >= g_palette.Length)
+				if (e.X >= COLUMNS * CELL_SIZE || index >= g_palette.Length)
 				{
 					return;
 				}
