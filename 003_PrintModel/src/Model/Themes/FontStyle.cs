@@ -32,8 +32,7 @@ namespace VeldaTia.FormBuilder.Model.Themes {
         #region Object Members
 
         public object Clone() {
-            FontStyle newStyle = (FontStyle) this.MemberwiseClone();
-            return newStyle;
+            return this.MemberwiseClone();
         }
 
         public override string ToString() {

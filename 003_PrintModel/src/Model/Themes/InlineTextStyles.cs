@@ -38,21 +38,21 @@ namespace VeldaTia.FormBuilder.Model.Themes {
         public FontStyle GetInlineStyle(string inlineStyle) {
             switch (inlineStyle) {
                 case "Underline":
-                    return m_accentuateFontStyle;
+                    return m_underlineFontStyle;
                 case "Italic":
-                    return m_emphasisFontStyle;
+                    return m_italicFontStyle;
                 case "Script":
-                    return m_flashyFontStyle;
+                    return m_scriptFontStyle;
                 case "Strikethrough":
-                    return m_forcefulFontStyle;
+                    return m_strikethroughFontStyle;
                 case "Subscript":
-                    return m_intenseFontStyle;
+                    return m_subscriptFontStyle;
                 case "Superscript":
-                    return m_pronouncedFontStyle;
+                    return m_superscriptFontStyle;
                 case "Bold":
-                    return m_strongFontStyle;
+                    return m_boldFontStyle;
                 case "Typewriter":
-                    return m_referenceFontStyle;
+                    return m_typewriterFontStyle;
                 default:
                     return null;
             }
@@ -61,28 +61,28 @@ namespace VeldaTia.FormBuilder.Model.Themes {
         private void SetInlineStyle(string inlineStyle, FontStyle fontStyle) {
             switch (inlineStyle) {
                 case "Underline":
-                    m_accentuateFontStyle = fontStyle;
+                    m_underlineFontStyle = fontStyle;
                     break;
                 case "Italic":
-                    m_emphasisFontStyle = fontStyle;
+                    m_italicFontStyle = fontStyle;
                     break;
                 case "Script":
-                    m_flashyFontStyle = fontStyle;
+                    m_scriptFontStyle = fontStyle;
                     break;
                 case "Strikethrough":
-                    m_forcefulFontStyle = fontStyle;
+                    m_strikethroughFontStyle = fontStyle;
                     break;
                 case "Subscript":
-                    m_intenseFontStyle = fontStyle;
+                    m_subscriptFontStyle = fontStyle;
                     break;
                 case "Superscript":
-                    m_pronouncedFontStyle = fontStyle;
+                    m_superscriptFontStyle = fontStyle;
                     break;
                 case "Bold":
-                    m_strongFontStyle = fontStyle;
+                    m_boldFontStyle = fontStyle;
                     break;
                 case "Typewriter":
-                    m_referenceFontStyle = fontStyle;
+                    m_typewriterFontStyle = fontStyle;
                     break;
             }
          }
@@ -90,14 +90,14 @@ namespace VeldaTia.FormBuilder.Model.Themes {
         #region Member variables
 
         // Member variables ------------------
-        private FontStyle m_accentuateFontStyle;
-        private FontStyle m_emphasisFontStyle;
-        private FontStyle m_flashyFontStyle;
-        private FontStyle m_forcefulFontStyle;
-        private FontStyle m_intenseFontStyle;
-        private FontStyle m_pronouncedFontStyle;
-        private FontStyle m_strongFontStyle;
-        private FontStyle m_referenceFontStyle;
+        private FontStyle m_underlineFontStyle;
+        private FontStyle m_italicFontStyle;
+        private FontStyle m_scriptFontStyle;
+        private FontStyle m_strikethroughFontStyle;
+        private FontStyle m_subscriptFontStyle;
+        private FontStyle m_superscriptFontStyle;
+        private FontStyle m_boldFontStyle;
+        private FontStyle m_typewriterFontStyle;
         #endregion
     }
 }

@@ -185,7 +185,7 @@ namespace VeldaTia.FormBuilder.Model.Themes {
                 case Caps.Round:
                 {
                     System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
-                    path.AddEllipse((float) (-.6F+-ordinal/3F), (float) (-.6F+-ordinal/3F), (float) (1.2F+2F*ordinal/3F), (float) (1.2F+2F*ordinal/3F));
+                    path.AddEllipse(-.6F+-ordinal/3F, -.6F+-ordinal/3F, 1.2F+2F*ordinal/3F, 1.2F+2F*ordinal/3F);
                     try {
                         return new CustomLineCap(path, null);
                     }
@@ -196,9 +196,9 @@ namespace VeldaTia.FormBuilder.Model.Themes {
                 case Caps.Diamond:
                 {
                     System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
-                    path.AddLine(new PointF((float) (.8F+ordinal/3F), (float) 0), new PointF((float) 0, (float) (.8F+ordinal/3F)));
-                    path.AddLine(new PointF((float) 0, (float) (.8F+ordinal/3F)), new PointF((float) (-.8F-ordinal/3F), (float) 0));
-                    path.AddLine(new PointF((float) (-.8F-ordinal/3F), (float) 0), new PointF((float) 0, (float) (-.8F-ordinal/3F)));
+                    path.AddLine(new PointF(.8F+ordinal/3F, 0), new PointF(0, .8F+ordinal/3F));
+                    path.AddLine(new PointF(0, .8F+ordinal/3F), new PointF(-.8F-ordinal/3F, 0));
+                    path.AddLine(new PointF(-.8F-ordinal/3F, 0), new PointF(0, -.8F-ordinal/3F));
                     path.CloseFigure();
                     try {
                         return new CustomLineCap(path, null);
@@ -210,7 +210,7 @@ namespace VeldaTia.FormBuilder.Model.Themes {
                 case Caps.Square:
                 {
                     System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
-                    path.AddRectangle(new RectangleF((float) (-.4F+-ordinal/3F), (float) (-.4F+-ordinal/3F), (float) (.8F+2F*ordinal/3F), (float) (.8F+2F*ordinal/3F)));
+                    path.AddRectangle(new RectangleF(-.4F+-ordinal/3F, -.4F+-ordinal/3F, .8F+2F*ordinal/3F, .8F+2F*ordinal/3F));
                     try {
                         return new CustomLineCap(path, null);
                     }
