@@ -167,7 +167,7 @@ namespace VeldaTia.FormBuilder.Generator
         {
 
           float maxLineWidth = maxWidth - UnitUtils.InchToMM(FieldStyle.ParagraphStyle.Indentation.Before + FieldStyle.ParagraphStyle.Indentation.After);
-          int numLines = (int)((m_normalizedLabelWidth + Math.IEEERemainder((double)fieldWidth, (double)maxLineWidth) + IndentationAfter <= maxWidth)
+          int numLines = (int)((m_normalizedLabelWidth + Math.IEEERemainder(fieldWidth, maxLineWidth) + IndentationAfter <= maxWidth)
             ? Math.Floor((double)(m_normalizedLabelWidth + fieldWidth + IndentationAfter) / maxLineWidth)
             : Math.Ceiling((double)(m_normalizedLabelWidth + fieldWidth + IndentationAfter) / maxLineWidth));
           result = new SizeF(maxWidth, Math.Max(m_labelSize.Height, CharHeight + LabelDescent) + CharHeight * numLines);
@@ -259,7 +259,7 @@ namespace VeldaTia.FormBuilder.Generator
         else
         {
           float maxLineWidth = maxWidth - UnitUtils.InchToMM(FieldStyle.ParagraphStyle.Indentation.Before + FieldStyle.ParagraphStyle.Indentation.After);
-          numLines = (int)((m_normalizedLabelWidth + Math.IEEERemainder((double)fieldWidth, (double)maxLineWidth) + IndentationAfter <= maxWidth)
+          numLines = (int)((m_normalizedLabelWidth + Math.IEEERemainder(fieldWidth, maxLineWidth) + IndentationAfter <= maxWidth)
             ? Math.Floor((double)(m_normalizedLabelWidth + fieldWidth + IndentationAfter) / maxLineWidth)
             : Math.Ceiling((double)(m_normalizedLabelWidth + fieldWidth + IndentationAfter) / maxLineWidth));
 

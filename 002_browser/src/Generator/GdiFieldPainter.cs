@@ -48,11 +48,11 @@ namespace VeldaTia.FormBuilder.Generator
     {
       LineStyle borderlessLineStyle = (LineStyle)FieldStyle.FieldLineStyle.Clone();
       borderlessLineStyle.HasColor = false;
-      GdiBackPainter bakPainter = new GdiBackPainter(
+      GdiBackPainter backPainter = new GdiBackPainter(
         Graphics,
         FieldStyle.FieldFillStyle,
         borderlessLineStyle);
-      bakPainter.Draw(location, size);
+      backPainter.Draw(location, size);
     }
 
     protected override void PaintUnderline(PointF location, SizeF size)

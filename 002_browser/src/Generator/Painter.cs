@@ -157,11 +157,6 @@ namespace VeldaTia.FormBuilder.Generator
         private static NLog.Logger g_logger = NLog.LogManager.GetLogger(typeof(Painter).FullName);
         private static Graphics g_measureGraphics = Painter.CreateMeasureGraphics();
         public static Graphics MeasureGraphics { get { return g_measureGraphics; } }
-
-        public override string ToString()
-        {
-            return base.ToString();
-        }
     }
 
 }

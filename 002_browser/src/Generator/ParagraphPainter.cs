@@ -42,7 +42,7 @@ namespace VeldaTia.FormBuilder.Generator
 			m_stringPainter = (AbstractStringPainter) PainterGenerator.GetStringPainter(graphics, fontStyle, paragraphStyle);
 		}
 		
-		public ParagraphPainter(object graphics, TextStyle textStyle) : this(graphics, ((Style) textStyle).FontStyle, ((Style) textStyle).ParagraphStyle)
+		public ParagraphPainter(object graphics, TextStyle textStyle) : this(graphics, textStyle.FontStyle, textStyle.ParagraphStyle)
 		{
 			m_textStyle = textStyle;
 		}
@@ -296,7 +296,7 @@ namespace VeldaTia.FormBuilder.Generator
 		{
 			if (m_textStyle == null || m_inlineStyles == null)
 				return m_stringPainter;
-			FontStyle fontStyle = m_inlineStyles.GetInlineStyle(((object)inlineStyle).ToString());
+			FontStyle fontStyle = m_inlineStyles.GetInlineStyle(inlineStyle.ToString());
 			if (fontStyle == null)
 				return m_stringPainter;
 			AbstractStringPainter stringPainter = (AbstractStringPainter) PainterGenerator.GetStringPainter(m_graphics, fontStyle, ParagraphStyle);

@@ -14,18 +14,18 @@ namespace VeldaTia.FormBuilder.Generator
 {
     public class PdfFieldPainter : AbstractFieldPainter
     {        
-        private Drawing m_Drawing;
+        private Drawing m_drawing;
 
         public PdfFieldPainter(Drawing drawing, Field field, FieldStyle fieldStyle, Model.Element.EntryMethods defaultEntryMethod, bool fillable)
             : base(field, fieldStyle, defaultEntryMethod, fillable)
         {
-            m_Drawing = drawing;
+            m_drawing = drawing;
         }
 
         protected override void PaintLabel(PointF location, float maxWidth, bool stretchToFit)
         {
-            ParagraphPainter pp = new ParagraphPainter(m_Drawing, FieldStyle.FontStyle, FieldStyle.ParagraphStyle);
-            pp.Draw(Field.Name, location, maxWidth, stretchToFit);
+            ParagraphPainter labelParagraphPainter = new ParagraphPainter(m_drawing, FieldStyle.FontStyle, FieldStyle.ParagraphStyle);
+            labelParagraphPainter.Draw(Field.Name, location, maxWidth, stretchToFit);
         }
 
         protected override void PaintValue(PointF location, int valueIndex, float maxWidth, bool stretchToFit)
@@ -35,11 +35,11 @@ namespace VeldaTia.FormBuilder.Generator
         #region Helper Methods
         private void PaintBorderlessBackground(PointF location, SizeF size)
         {
-            LineStyle borderlessLS = (LineStyle)FieldStyle.FieldLineStyle.Clone();
-            borderlessLS.HasColor = false;
-            PdfBackPainter pbRnd = new PdfBackPainter(m_Drawing, FieldStyle.FieldFillStyle,
-                        borderlessLS);
-            pbRnd.Draw(location, size);
+            LineStyle borderlessLineStyle = (LineStyle)FieldStyle.FieldLineStyle.Clone();
+            borderlessLineStyle.HasColor = false;
+            PdfBackPainter backPainter = new PdfBackPainter(m_drawing, FieldStyle.FieldFillStyle,
+                        borderlessLineStyle);
+            backPainter.Draw(location, size);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace VeldaTia.FormBuilder.Generator
             Pen pen = CreatePen();
             LineShape line = new LineShape(rectangle.X, rectangle.Y, rectangle.X + rectangle.Width, rectangle.Y, pen);
             line.Opacity = PdfBackPainter.TransparencyToOpacity(FieldStyle.FieldLineStyle.Transparency);
-            m_Drawing.Shapes.Add(line);
+            m_drawing.Shapes.Add(line);
         }
 
         protected override void PaintInteractionField(RectangleF rectangle, int maxChars)
@@ -62,15 +62,15 @@ namespace VeldaTia.FormBuilder.Generator
             if (FieldStyle.FieldFillableStyle.HasColor)
             {
                 rectangle = ConvertRectangle(rectangle);
-                TextFieldShape tf = new TextFieldShape(rectangle.X, rectangle.Y,
+                TextFieldShape textField = new TextFieldShape(rectangle.X, rectangle.Y,
                     rectangle.Width, rectangle.Height, Guid.NewGuid().ToString());
-                tf.Font = GetFont(FieldStyle.FieldFillableStyle.Font, FieldStyle.FieldFillableStyle.FontStyle);
-                tf.TextColor = FieldStyle.FieldFillableStyle.Color;
-                tf.BorderColor = null;
-                tf.BackgroundColor = null;
-                tf.BorderWidth = 0;
-                tf.MaxLength = maxChars;
-                m_Drawing.Shapes.Add(tf);
+                textField.Font = GetFont(FieldStyle.FieldFillableStyle.Font, FieldStyle.FieldFillableStyle.FontStyle);
+                textField.TextColor = FieldStyle.FieldFillableStyle.Color;
+                textField.BorderColor = null;
+                textField.BackgroundColor = null;
+                textField.BorderWidth = 0;
+                textField.MaxLength = maxChars;
+                m_drawing.Shapes.Add(textField);
             }
         }
 
@@ -85,17 +85,16 @@ namespace VeldaTia.FormBuilder.Generator
                 check.BorderColor = null;
                 check.BackgroundColor = null;
                 check.BorderWidth = 0;
-                m_Drawing.Shapes.Add(check);
+                m_drawing.Shapes.Add(check);
             }
         }
 
         private RectangleF ConvertRectangle(RectangleF rectangle)
         {
-            RectangleF result = new RectangleF((float)Unit.Parse(rectangle.X + "mm").Points,
-                (float)(m_Drawing.Height -
+            return new RectangleF((float)Unit.Parse(rectangle.X + "mm").Points,
+                (float)(m_drawing.Height -
                 Unit.Parse(rectangle.Y + "mm").Points - Unit.Parse(rectangle.Height + "mm").Points),
                 (float)Unit.Parse(rectangle.Width + "mm").Points, (float)Unit.Parse(rectangle.Height + "mm").Points);
-            return result;
         }
 
         public Pen CreatePen()
@@ -115,16 +114,16 @@ namespace VeldaTia.FormBuilder.Generator
             switch (FieldStyle.FieldLineStyle.DashStyle)
             {
                 case System.Drawing.Drawing2D.DashStyle.Dash:
-                    result = DashPattern.Parse(CP(3 * width) + "," + CP(width));
+                    result = DashPattern.Parse(RoundUp(3 * width) + "," + RoundUp(width));
                     break;
                 case System.Drawing.Drawing2D.DashStyle.DashDot:
-                    result = DashPattern.Parse(CP(3 * width) + "," + CP(width) + "," + CP(width) + "," + CP(width));
+                    result = DashPattern.Parse(RoundUp(3 * width) + "," + RoundUp(width) + "," + RoundUp(width) + "," + RoundUp(width));
                     break;
                 case System.Drawing.Drawing2D.DashStyle.DashDotDot:
-                    result = DashPattern.Parse(CP(3 * width) + "," + CP(width) + "," + CP(width) + "," + CP(width) + "," + CP(width) + "," + CP(width));
+                    result = DashPattern.Parse(RoundUp(3 * width) + "," + RoundUp(width) + "," + RoundUp(width) + "," + RoundUp(width) + "," + RoundUp(width) + "," + RoundUp(width));
                     break;
                 case System.Drawing.Drawing2D.DashStyle.Dot:
-                    result = DashPattern.Parse(CP(width) + "," + CP(width));
+                    result = DashPattern.Parse(RoundUp(width) + "," + RoundUp(width));
                     break;
                 default:
                     result = DashPattern.Solid;
@@ -134,7 +133,7 @@ namespace VeldaTia.FormBuilder.Generator
             return result;
         }
 
-        private int CP(double i)
+        private int RoundUp(double i)
         {
             return (int)Math.Ceiling(i);
         }
@@ -142,9 +141,9 @@ namespace VeldaTia.FormBuilder.Generator
 
         protected override void PaintBox(PointF location, SizeF size)
         {
-            PdfBackPainter pbr = new PdfBackPainter(m_Drawing, FieldStyle.FieldFillStyle,
+            PdfBackPainter backPainter = new PdfBackPainter(m_drawing, FieldStyle.FieldFillStyle,
                     FieldStyle.FieldLineStyle);
-            pbr.Draw(location, size);
+            backPainter.Draw(location, size);
         }
     }
 }

@@ -550,10 +550,6 @@ namespace VeldaTia.FormBuilder.Generator
 		/// <summary>
 		/// Gets the text description of this object.
 		/// </summary>
-		public override string ToString()
-		{
-			return base.ToString();
-		}
 
 		/// <summary>
 		/// The single instance of the ItemOrderer.

@@ -10,28 +10,28 @@ namespace VeldaTia.FormBuilder.Generator
     /// </summary>
     public class TextLine
     {
-        private int m_StartIndex;
-        private bool m_IsLast;
-        private float m_MaxWidth;
-        private float m_MaxAscent;
-        private float m_MaxDescent;
+        private int m_startIndex;
+        private bool m_isLast;
+        private float m_maxWidth;
+        private float m_maxAscent;
+        private float m_maxDescent;
         /// <summary>
         /// The text lines in the line.
         /// </summary>
-        private List<SubTextLine> m_SubLines = new List<SubTextLine>();
+        private List<SubTextLine> m_subLines = new List<SubTextLine>();
         /// <summary>
         /// The point location on the document.
         /// </summary>
-        private PointF m_Location = new PointF();
+        private PointF m_location = new PointF();
 
         /// <summary>
         /// Creates a new instance of TextLine
         /// </summary>
         public TextLine(PointF location, float maxWidth, int startIndex)
         {
-            m_StartIndex = startIndex;
-            m_Location = location;
-            m_MaxWidth = maxWidth;
+            m_startIndex = startIndex;
+            m_location = location;
+            m_maxWidth = maxWidth;
         }
 
         /// <summary>
@@ -39,18 +39,18 @@ namespace VeldaTia.FormBuilder.Generator
         /// </summary>
         public TextLine(RectangleF area, float maxWidth, int startIndex, bool isLast)
         {
-            m_Location.X = area.X;
-            m_Location.Y = area.Y;
-            m_StartIndex = startIndex;
-            m_IsLast = isLast;
-            m_MaxWidth = maxWidth;
-            m_SubLines.Add(new SubTextLine("", area, maxWidth, startIndex, TextStyle.InlineStyle.Plain));
+            m_location.X = area.X;
+            m_location.Y = area.Y;
+            m_startIndex = startIndex;
+            m_isLast = isLast;
+            m_maxWidth = maxWidth;
+            m_subLines.Add(new SubTextLine("", area, maxWidth, startIndex, TextStyle.InlineStyle.Plain));
         }
 
         private void AddSubText(string text, RectangleF area, float maxWidth,
                 int startIndex, TextStyle.InlineStyle inlineStyle)
         {
-            m_SubLines.Add(new SubTextLine(text, area, maxWidth, startIndex, inlineStyle));
+            m_subLines.Add(new SubTextLine(text, area, maxWidth, startIndex, inlineStyle));
         }
 
         /// <summary>
@@ -61,9 +61,9 @@ namespace VeldaTia.FormBuilder.Generator
             get
             {
                 string result = "";
-                foreach (SubTextLine tl in m_SubLines)
+                foreach (SubTextLine subLine in m_subLines)
                 {
-                    result += tl.Text;
+                    result += subLine.Text;
                 }
                 return result;
             }
@@ -82,31 +82,31 @@ namespace VeldaTia.FormBuilder.Generator
         /// </summary>
         public List<SubTextLine> SubLines
         {
-            get { return m_SubLines; }
+            get { return m_subLines; }
         }
 
         /// <summary>
         /// Trims a string text and adds it to the line
         /// </summary>
-        public string Add(string text, bool isFirst, AbstractStringPainter sp, ParagraphStyle paragraphStyle, TextStyle.InlineStyle inlineStyle, out int chars)
+        public string Add(string text, bool isFirst, AbstractStringPainter stringPainter, ParagraphStyle paragraphStyle, TextStyle.InlineStyle inlineStyle, out int chars)
         {
             bool isEmpty = Text.Length == 0;
             float paragraphIndentation =
-                (float)UnitUtils.InchToMM(paragraphStyle.Indentation.Before + (isFirst ? paragraphStyle.Indentation.First : 0) + paragraphStyle.Indentation.After);
+                UnitUtils.InchToMM(paragraphStyle.Indentation.Before + (isFirst ? paragraphStyle.Indentation.First : 0) + paragraphStyle.Indentation.After);
 
-            SizeF size = sp.Measure(text, MaxWidth - Area.Width - paragraphIndentation, isEmpty, out chars);
-            float ascent = sp.Ascent;
+            SizeF size = stringPainter.Measure(text, MaxWidth - Area.Width - paragraphIndentation, isEmpty, out chars);
+            float ascent = stringPainter.Ascent;
 
-            if (ascent > m_MaxAscent)
+            if (ascent > m_maxAscent)
             {
-                foreach (SubTextLine stl in m_SubLines)
+                foreach (SubTextLine subLine in m_subLines)
                 {
-                    stl.Top = stl.Top + (ascent - m_MaxAscent);
+                    subLine.Top = subLine.Top + (ascent - m_maxAscent);
                 }
-                m_MaxAscent = ascent;
+                m_maxAscent = ascent;
             }
 
-            m_MaxDescent = Math.Max(m_MaxDescent, sp.Descent);
+            m_maxDescent = Math.Max(m_maxDescent, stringPainter.Descent);
             if (chars == 0)
             {
                 return text;
@@ -115,11 +115,11 @@ namespace VeldaTia.FormBuilder.Generator
             {
                 RectangleF area = Area;
                 RectangleF rectangle = new RectangleF(area.Right,
-                    area.Top + m_MaxAscent - ascent, size.Width, size.Height);
+                    area.Top + m_maxAscent - ascent, size.Width, size.Height);
 
                 string subText = text.Substring(0, chars);
-                m_IsLast = subText.IndexOf('\n') != -1 || text.Length == chars;
-                AddSubText(subText, rectangle, MaxWidth - Area.Width - paragraphIndentation, m_StartIndex + Text.Length, inlineStyle);
+                m_isLast = subText.IndexOf('\n') != -1 || text.Length == chars;
+                AddSubText(subText, rectangle, MaxWidth - Area.Width - paragraphIndentation, m_startIndex + Text.Length, inlineStyle);
                 text = text.Remove(0, chars);
 
                 return text;
@@ -133,17 +133,17 @@ namespace VeldaTia.FormBuilder.Generator
         {
             get
             {
-                return m_StartIndex;
+                return m_startIndex;
             }
             set
             {
-                m_StartIndex = value;
+                m_startIndex = value;
             }
         }
 
-        public int GetIndex(float x, ParagraphPainter pp)
+        public int GetIndex(float x, ParagraphPainter paragraphPainter)
         {
-            pp.Trimming = StringTrimming.Character;
+            paragraphPainter.Trimming = StringTrimming.Character;
 
             SubTextLine result = GetSubTextLine(x);
             int index = 0;
@@ -154,7 +154,7 @@ namespace VeldaTia.FormBuilder.Generator
 
                 if (x > 0)
                 {
-                    start = pp.GetPainter(result.InlineStyle).Measure(result.Text, x, out index).Width;
+                    start = paragraphPainter.GetPainter(result.InlineStyle).Measure(result.Text, x, out index).Width;
                 }
                 if (x < start && index == 1)
                 {
@@ -165,7 +165,7 @@ namespace VeldaTia.FormBuilder.Generator
                 if (index != result.Text.Length)
                 {
                     //move to the nearest edge of the character
-                    float end = pp.GetPainter(result.InlineStyle).Measure(result.Text.Substring(0, index + 1), result.MaxWidth).Width;
+                    float end = paragraphPainter.GetPainter(result.InlineStyle).Measure(result.Text.Substring(0, index + 1), result.MaxWidth).Width;
                     if (end - x < x - start)
                         index++;
                 }
@@ -177,20 +177,20 @@ namespace VeldaTia.FormBuilder.Generator
                 index = index + result.StartIndex;
             }
 
-            pp.Trimming = StringTrimming.Word;
+            paragraphPainter.Trimming = StringTrimming.Word;
             return index;
         }
 
         private SubTextLine GetSubTextLine(float x)
         {
             SubTextLine result = null;
-            foreach (SubTextLine tl in m_SubLines)
+            foreach (SubTextLine subLine in m_subLines)
             {
-                if (tl.Area.Left <= x && x < tl.Area.Right)
+                if (subLine.Area.Left <= x && x < subLine.Area.Right)
                 {
-                    return tl;
+                    return subLine;
                 }
-                result = tl;
+                result = subLine;
             }
             return result;
         }
@@ -200,16 +200,16 @@ namespace VeldaTia.FormBuilder.Generator
             return this.StartIndex <= position && position <= StartIndex + Length;
         }
 
-        public RectangleF GetCursorLocation(int position, ParagraphPainter pp)
+        public RectangleF GetCursorLocation(int position, ParagraphPainter paragraphPainter)
         {
             int i;
             RectangleF result = new RectangleF();
-            SubTextLine stl = GetSubTextLine(position);
+            SubTextLine subLine = GetSubTextLine(position);
 
-            if (stl != null)
+            if (subLine != null)
             {
-                SizeF size = pp.GetPainter(stl.InlineStyle).Measure(stl.Text.Substring(0, position - stl.StartIndex), stl.MaxWidth, out i);
-                result = new RectangleF(size.Width + stl.Area.X, stl.Area.Y, 0, size.Height);
+                SizeF size = paragraphPainter.GetPainter(subLine.InlineStyle).Measure(subLine.Text.Substring(0, position - subLine.StartIndex), subLine.MaxWidth, out i);
+                result = new RectangleF(size.Width + subLine.Area.X, subLine.Area.Y, 0, size.Height);
             }
             return result;
         }
@@ -217,13 +217,13 @@ namespace VeldaTia.FormBuilder.Generator
         private SubTextLine GetSubTextLine(int position)
         {
             SubTextLine result = null;
-            foreach (SubTextLine tl in m_SubLines)
+            foreach (SubTextLine subLine in m_subLines)
             {
-                if (tl.StartIndex <= position && position < tl.StartIndex + tl.Text.Length)
+                if (subLine.StartIndex <= position && position < subLine.StartIndex + subLine.Text.Length)
                 {
-                    return tl;
+                    return subLine;
                 }
-                result = tl;
+                result = subLine;
             }
             return result;
         }
@@ -233,14 +233,14 @@ namespace VeldaTia.FormBuilder.Generator
             get
             {
                 RectangleF result = new RectangleF();
-                result.X = m_Location.X;
-                result.Y = m_Location.Y;
-                foreach (SubTextLine tl in m_SubLines)
+                result.X = m_location.X;
+                result.Y = m_location.Y;
+                foreach (SubTextLine subLine in m_subLines)
                 {
-                    result.Width += tl.Area.Width;
-                    result.Height = Math.Max(result.Height, tl.Area.Height);
-                    result.X = Math.Min(result.X, tl.Area.X);
-                    result.Y = Math.Min(result.Y, tl.Area.Y);
+                    result.Width += subLine.Area.Width;
+                    result.Height = Math.Max(result.Height, subLine.Area.Height);
+                    result.X = Math.Min(result.X, subLine.Area.X);
+                    result.Y = Math.Min(result.Y, subLine.Area.Y);
                 }
                 return result;
             }
@@ -255,7 +255,7 @@ namespace VeldaTia.FormBuilder.Generator
         {
             get
             {
-                return m_MaxWidth;
+                return m_maxWidth;
             }
         }
 
@@ -266,7 +266,7 @@ namespace VeldaTia.FormBuilder.Generator
         {
             get
             {
-                return m_MaxAscent;
+                return m_maxAscent;
             }
         }
 
@@ -277,7 +277,7 @@ namespace VeldaTia.FormBuilder.Generator
         {
             get
             {
-                return m_MaxDescent;
+                return m_maxDescent;
             }
         }
 
@@ -285,7 +285,7 @@ namespace VeldaTia.FormBuilder.Generator
         {
             get
             {
-                return m_IsLast;
+                return m_isLast;
             }
         }
         #endregion

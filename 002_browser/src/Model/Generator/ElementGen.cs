@@ -140,9 +140,9 @@ namespace VeldaTia.FormBuilder.Model.Generator
 		{
 			ParagraphMargins outsideMargins = m_elementStyle.ParagraphStyle.OutsideMargins;
 			ParagraphMargins insideMargins = m_elementStyle.ParagraphStyle.InsideMargins;
-			PointF location2 = GetBackgroundLocation(location);
+			PointF backgroundLocation = GetBackgroundLocation(location);
 			
-			return new PointF(location2.X + UnitUtils.PixelToMM(insideMargins.Left), location2.Y + UnitUtils.PixelToMM(insideMargins.Top));
+			return new PointF(backgroundLocation.X + UnitUtils.PixelToMM(insideMargins.Left), backgroundLocation.Y + UnitUtils.PixelToMM(insideMargins.Top));
 		}
 		
 		public float GetMaxContentWidth(float maxWidth)

@@ -110,7 +110,7 @@ namespace VeldaTia.FormBuilder.Model.Generator
 			else if (element is Field)
 			{
 				Field field = (Field)element;
-				FieldPainterIncludes includes = (FieldPainterIncludes)(Group.RepeatAsTable ? repeatIndex >= 0 ? FieldPainterIncludes.Value : FieldPainterIncludes.Name : FieldPainterIncludes.All);
+				FieldPainterIncludes includes = Group.RepeatAsTable ? repeatIndex >= 0 ? FieldPainterIncludes.Value : FieldPainterIncludes.Name : FieldPainterIncludes.All;
 				FieldGen fieldGen;
 
 				if (field.Style == Guid.Empty && DefaultFieldStyle != null)
@@ -220,7 +220,7 @@ namespace VeldaTia.FormBuilder.Model.Generator
 				float minColumnWidthsAdjustment = contentMaxWidth / totalMinColumnWidth;
 				totalMinColumnWidth = 0;
 
-				float lineWidth = 0, lineAscent = 0, lineDescent = 0, recWidth = 0;
+				float lineWidth = 0, lineAscent = 0, lineDescent = 0, rowHeight = 0;
 				int columnIndex2 = 0;
 
 				foreach (ElementGen elementGen in HeaderElements)
@@ -232,33 +232,33 @@ namespace VeldaTia.FormBuilder.Model.Generator
 					lineWidth += elementGen.Width;
 					lineAscent = Math.Max(lineAscent, elementGen.Height - elementGen.BaselineOffset);
 					lineDescent = Math.Max(lineDescent, elementGen.BaselineOffset);
-					recWidth = Math.Max(recWidth, lineAscent + lineDescent);
+					rowHeight = Math.Max(rowHeight, lineAscent + lineDescent);
 				}
 
 				contentSize.Width = Math.Max(contentSize.Width, lineWidth);
-				contentSize.Height += recWidth;
+				contentSize.Height += rowHeight;
 
 				foreach (ElementGenList elementGenList in ElementGenLists)
 				{
-					lineWidth = 0; lineAscent = 0; lineDescent = 0; recWidth = 0;
+					lineWidth = 0; lineAscent = 0; lineDescent = 0; rowHeight = 0;
 					columnIndex2 = 0;
 
 					// Get line sizes.
 					foreach (ElementGen elementGen in elementGenList)
 					{
-						float maxTableWidth = minColumnWidthsAdjustment * minColumnWidths[columnIndex2++];
-						elementGen.EstimateSize(graphics, maxTableWidth);
-						elementGen.Width = maxTableWidth;
+						float columnWidth = minColumnWidthsAdjustment * minColumnWidths[columnIndex2++];
+						elementGen.EstimateSize(graphics, columnWidth);
+						elementGen.Width = columnWidth;
 
 						lineWidth += elementGen.Width;
 						lineAscent = Math.Max(lineAscent, elementGen.Height - elementGen.BaselineOffset);
 						lineDescent = Math.Max(lineDescent, elementGen.BaselineOffset);
 						
-						recWidth = Math.Max(recWidth, lineAscent + lineDescent);
+						rowHeight = Math.Max(rowHeight, lineAscent + lineDescent);
 					}
 
 					contentSize.Width = Math.Max(contentSize.Width, lineWidth);
-					contentSize.Height += recWidth;
+					contentSize.Height += rowHeight;
 				}
 
 				contentSize.Width = Math.Max(contentSize.Width, contentMaxWidth); // Make sure at least as wide as available space.

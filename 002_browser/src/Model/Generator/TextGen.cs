@@ -48,10 +48,10 @@ namespace VeldaTia.FormBuilder.Model.Generator
 		public override void EstimateSize(Graphics graphics, float maxWidth)
 		{
 			float maxContentWidth = GetMaxContentWidth(maxWidth);
-			ParagraphPainter stringPainter = new ParagraphPainter(graphics, TextStyle, m_inlineTextStyles);
-			stringPainter.MeasureTrailingSpaces = true;
-			SetSizes( stringPainter.Measure(Text.Content, maxContentWidth) );
-			m_descent = stringPainter.Descent;
+			ParagraphPainter paragraphPainter = new ParagraphPainter(graphics, TextStyle, m_inlineTextStyles);
+			paragraphPainter.MeasureTrailingSpaces = true;
+			SetSizes( paragraphPainter.Measure(Text.Content, maxContentWidth) );
+			m_descent = paragraphPainter.Descent;
 		}
 
 		public override void Process(Graphics graphics, PointF location, float maxWidth, bool stretchToFit)
@@ -100,8 +100,8 @@ namespace VeldaTia.FormBuilder.Model.Generator
 				}
 			}
 			
-			bool splitted = parts1.Count > 0;
-			if (splitted)
+			bool isSplit = parts1.Count > 0;
+			if (isSplit)
 			{
 				textGen1.Text.Content = TypedCollection.Join(parts1, "\n");
 				textGen2.Text.Content = TypedCollection.Join(parts2, "\n");
@@ -118,7 +118,7 @@ namespace VeldaTia.FormBuilder.Model.Generator
 				elementGen2 = null;
 			}
 			
-			return splitted;
+			return isSplit;
 		}
 
 		public override void Print(object graphics)
@@ -130,9 +130,9 @@ namespace VeldaTia.FormBuilder.Model.Generator
 			IBackPainter backPainter = PainterGenerator.GetBackPainter(graphics, ElementStyle.FillStyle, ElementStyle.BorderStyle); 
 			backPainter.Draw(backgroundLocation, m_backgroundSize);
 			
-			IParagraphPainter stringPainter = new ParagraphPainter(graphics, TextStyle, m_inlineTextStyles);
-			stringPainter.MeasureTrailingSpaces = true;
-			stringPainter.Draw(Text.Content, contentLocation, maxContentWidth, m_stretchToFit);
+			IParagraphPainter paragraphPainter = new ParagraphPainter(graphics, TextStyle, m_inlineTextStyles);
+			paragraphPainter.MeasureTrailingSpaces = true;
+			paragraphPainter.Draw(Text.Content, contentLocation, maxContentWidth, m_stretchToFit);
 		}
 		
 		public override float BaselineOffset
