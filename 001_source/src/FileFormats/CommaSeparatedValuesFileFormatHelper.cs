@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic; // Per i generici
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Xml.Schema;
@@ -49,10 +49,10 @@ namespace VeldaTia.FileFormats
             try
             {
                 // A CSV file structure is:
-                // nome1,nome2,nome3
-                // campo1,campo2,campo3
-                // campo1,campo2,campo3
-                // campo1,campo2,campo3
+                // name1,name2,name3
+                // field1,field2,field3
+                // field1,field2,field3
+                // field1,field2,field3
 
                 // Write header
                 if (headerValues != null)
@@ -71,7 +71,7 @@ namespace VeldaTia.FileFormats
             }
             finally
             {
-                // Chiudi lo stream.
+                // Close the stream.
                 writer.Close();
             }
         }
@@ -83,16 +83,16 @@ namespace VeldaTia.FileFormats
         /// <param name="values">List of values in the row</param>
         public static void WriteValuesLine(StreamWriter writer, StringCollection values)
         {
-            bool first = false;
+            bool notFirst = false;
             foreach (string item in values)
             {
-                if (first)
+                if (notFirst)
                 {
                     writer.Write(",");
                 }
                 else
                 {
-                    first = true;
+                    notFirst = true;
                 }
 
                 writer.Write(ConvertValue(item));
@@ -110,10 +110,6 @@ namespace VeldaTia.FileFormats
             return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
-        public override string ToString()
-        {
-            return base.ToString();
-        }
 
     }
     #endregion

@@ -198,7 +198,7 @@ namespace VeldaTia.Forms {
                     g_logger.Debug("Loading DisplayInfo from resource: {0}...", this.DisplayInfoResourceName);
                 }
                 
-                string xml = (string)this.ResourceManager.GetString(this.DisplayInfoResourceName);
+                string xml = this.ResourceManager.GetString(this.DisplayInfoResourceName);
                 if (xml != null) {
                     XmlSerializer serializer = new XmlSerializer(typeof(ApplicationDisplayInfo));
                     using(var reader = new StringReader(xml) ) {

@@ -232,8 +232,5 @@ namespace VeldaTia.Forms {
             this.Close();
         }
         
-        public override string ToString() {
-            return base.ToString();
-		}
     }
 }

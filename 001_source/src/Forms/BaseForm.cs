@@ -779,7 +779,7 @@ namespace VeldaTia.Forms
     // Defined for default control spacing on the display surface
     public const int DEFAULT_CONTROL_SPACING = 10;
 
-    // Defines the mazimum line length for tool-tip lines
+    // Defines the maximum line length for tool-tip lines
     private const int MAX_TOOLTIP_LINE_LENGTH = 80;
 
     #endregion

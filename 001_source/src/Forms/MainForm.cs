@@ -151,7 +151,7 @@ namespace VeldaTia.Forms {
       // Provide base
       base.OnResize(e);
 
-      // INTERCEPOT: If minimized, then check for 'HideWhenMinimized'
+      // INTERCEPT: If minimized, then check for 'HideWhenMinimized'
       if (WindowState == FormWindowState.Minimized) {
         if (Configuration.HideWhenMinimized) {
           // Hide the main window to ensure its always hidden. This does not

@@ -38,9 +38,5 @@ namespace VeldaTia.Forms
             get { return Application.Instance.ResourceManager; }
         }
 
-        public override string ToString()
-        {
-            return base.ToString();
-        }
     }
 }

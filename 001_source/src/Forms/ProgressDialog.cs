@@ -208,11 +208,6 @@ namespace VeldaTia.Forms {
     }
     #endregion
 
-    #region ToString
-    public override string ToString() {
-      return base.ToString();
-    }
-    #endregion
 
     #region Instance Variables
     private ProgressBar m_progressBar;

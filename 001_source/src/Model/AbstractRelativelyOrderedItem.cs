@@ -22,7 +22,7 @@ namespace VeldaTia.Model {
     }
     #endregion
 
-    #region Comparision Methods
+    #region Comparison Methods
     public override int GetHashCode() {
       // Lets be nice by using our super's hashCode
       return base.GetHashCode();

@@ -29,7 +29,7 @@ namespace VeldaTia.Model {
     }
     #endregion
 
-    #region Comparision Methods
+    #region Comparison Methods
     public override int CompareTo(Object obj) {
       AbstractRelativelyOrderedNamedItem other = obj as AbstractRelativelyOrderedNamedItem;
       if (other == null) {

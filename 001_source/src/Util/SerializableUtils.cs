@@ -34,9 +34,5 @@ namespace VeldaTia.Util
             return clonedObject;
         }
 
-        public override string ToString()
-        {
-            return base.ToString();
-        }
     }
 }

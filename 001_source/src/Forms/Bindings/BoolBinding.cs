@@ -20,7 +20,7 @@ namespace VeldaTia.Forms.Bindings
 
         #endregion Properties
 
-        #region Overide methodss
+        #region Override methods
 
         protected override void OnFormat(ConvertEventArgs e)
         {
@@ -30,7 +30,7 @@ namespace VeldaTia.Forms.Bindings
                 e.Value = this.DefaultValue;
             }
         }
-        #endregion Overide methodss
+        #endregion Override methods
 
         #region Data
         bool m_defaultValue = false;

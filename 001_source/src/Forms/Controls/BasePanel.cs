@@ -49,7 +49,7 @@ namespace VeldaTia.Forms.Controls
 		#region protected virtual int ControlSpacing
 		protected virtual int ControlSpacing
 		{
-			get { return 10; }
+			get { return BaseForm.DEFAULT_CONTROL_SPACING; }
 		}
 		#endregion protected virtual int ControlSpacing
 		#region protected virtual ResourceManager ResourceManager

@@ -29,7 +29,7 @@ namespace VeldaTia.Forms.Controls
 
         virtual protected void InitializeTabPage()
         {
-            g_logger.Debug("Initializing Tag Page...");
+            g_logger.Debug("Initializing Tab Page...");
         }
 
         virtual protected void InitializeControls()
@@ -45,7 +45,7 @@ namespace VeldaTia.Forms.Controls
 
         virtual protected int ControlSpacing
         {
-            get { return 10; }
+            get { return BaseForm.DEFAULT_CONTROL_SPACING; }
         }
 
 

@@ -39,7 +39,7 @@ namespace VeldaTia.Forms.Controls
 
         protected virtual int ControlSpacing
         {
-            get { return 10; }
+            get { return BaseForm.DEFAULT_CONTROL_SPACING; }
         }
 
         protected virtual ResourceManager ResourceManager

@@ -250,21 +250,10 @@ namespace VeldaTia.Forms.Controls
 						text,
 						font,
 						brush,
-						(RectangleF) Rectangle.Inflate(itemBounds, -ItemTextMargin, -ItemTextMargin),
+						Rectangle.Inflate(itemBounds, -ItemTextMargin, -ItemTextMargin),
 						format );
 				}
 			}
-		}
-
-		//--------------------------------------------------------------------
-
-		/// <summary>
-		/// Returns a <see cref="String"/> that represents the current <see cref="Object"/>.
-		/// </summary>
-		/// <returns>A <see cref="String"/> that represents the current <see cref="Object"/>.</returns>
-		public override string ToString()
-		{
-			return base.ToString();
 		}
 	}
 }

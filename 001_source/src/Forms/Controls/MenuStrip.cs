@@ -21,9 +21,6 @@ namespace VeldaTia.Forms.Controls {
       m.Result = (IntPtr)MA_ACTIVATE;
     }
 
-    public override string ToString() {
-      return base.ToString();
-    }
     //-------------------------------------------------------------------
     //  CONSTANTS
     //-------------------------------------------------------------------

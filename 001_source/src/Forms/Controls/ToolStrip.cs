@@ -32,10 +32,6 @@ namespace VeldaTia.Forms.Controls
         }
 
 
-        public override String ToString()
-        {
-            return base.ToString();
-        }
 
 
 

@@ -42,7 +42,7 @@ namespace VeldaTia.Forms.SplashScreen
 			string sValue = m_registryAccess.GetStringRegistryValue(REGVALUE_MILISECOND_INCREMENT,"");
 			if(!double.TryParse(sValue,NumberStyles.Float,NumberFormatInfo.InvariantInfo,out value))
 			{
-				value = 0.0015;
+				value = IncrementPersistorDefaults.IncrementTimerInterval;
 			}
 			return value;
 		}
@@ -93,9 +93,9 @@ namespace VeldaTia.Forms.SplashScreen
 		{
 			m_sPercent="";
 
-			for(int I=0;I<actualTimes.Count;I++)
+			for(int i=0;i<actualTimes.Count;i++)
 			{
-				m_sPercent += ((double)actualTimes[I]/dblElapsedMS).ToString("0.####",NumberFormatInfo.InvariantInfo) + " ";
+				m_sPercent += ((double)actualTimes[i]/dblElapsedMS).ToString("0.####",NumberFormatInfo.InvariantInfo) + " ";
 			}
 		}
 

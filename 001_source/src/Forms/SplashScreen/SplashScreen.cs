@@ -677,13 +677,6 @@ namespace VeldaTia.Forms.SplashScreen {
       }
 
       /**
-       * <summary>Paint the SplashScreen.</summary>
-       */
-      protected override void OnPaintBackground(PaintEventArgs e) {
-         base.OnPaintBackground(e);
-      }
-
-      /**
        * <summary>Paint the background.</summary>
        */
       protected override void OnPaint(PaintEventArgs e) {
@@ -810,7 +803,7 @@ namespace VeldaTia.Forms.SplashScreen {
 
                int secondsRemaining = 1 + (int) (m_config.TickInterval * ((1 - m_dblLastCompletionFraction) / m_dblPBIncrementPerTimerInterval)) / 1000;
                if (secondsRemaining == 1) {
-                  m_lblTimeRemaining.Text = string.Format("1 second remaining");
+                  m_lblTimeRemaining.Text = "1 second remaining";
                }
                else {
                   m_lblTimeRemaining.Text = string.Format("{0} seconds remaining", secondsRemaining);
