@@ -100,6 +100,9 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.Equal(2, sortedSet.Count);
             Assert.False(hashSet.Add("a"));
             Assert.Equal("a,b", TypedCollection.Join(sortedSet, ","));
+            // as text, a set shows its elements
+            Assert.Equal("a,b", sortedSet.ToString());
+            Assert.Equal(new[] { "a", "b" }, hashSet.ToString().Split(',').OrderBy(item => item));
         }
 
         [Fact]
@@ -212,6 +215,35 @@ namespace VeldaTia.FormBuilder.Tests
                 SplashScreen.CloseForm();
                 ProgramFixture.WaitForForm<Form>(f => !System.Windows.Forms.Application.OpenForms.Cast<Form>().Contains(splash));
             }
+        }
+
+        [Fact]
+        public void SplashScreenWithoutItsImageFailsWithTheLoadError()
+        {
+            string config;
+            using (StreamReader reader = new StreamReader(typeof(SplashScreen).Assembly.GetManifestResourceStream("SplashScreenConfig.xml")))
+            {
+                config = reader.ReadToEnd().Replace("<name>default-splash</name>", "<name>no-such-image</name>")
+                    .Replace("<size><Width>400</Width><Height>200</Height></size>", "").Replace("<form-size><Width>400</Width><Height>200</Height></form-size>", "");
+            }
+
+            Exception error = Assert.Throws<Exception>(() => SplashScreen.ShowSplashScreen(new StringReader(config)));
+            Assert.Contains("no-such-image", error.Message);
+            Assert.Null(SplashScreen.TheSplashScreen);
+        }
+
+        [Fact]
+        public void SplashScreenProgressFractionsReadBackAsSaved()
+        {
+            SplashScreenConfig config = new SplashScreenConfig();
+            config.CompanyNameRegKey = "VeldaTia";
+            config.AppNameRegKey = "SplashTest" + Guid.NewGuid().ToString("N");
+            RegistryIncrementPersistor persistor = new RegistryIncrementPersistor(config);
+            persistor.SetIncrementPerTimerInterval(0.01);
+            persistor.SetPreviousCompleteFractions(new ArrayList { 100.0, 300.0 }, 400);
+            persistor.SaveInformation();
+
+            Assert.Equal(new[] { 0.25, 0.75 }, persistor.LoadPreviousCompleteFractions().Cast<double>());
         }
 
         [Fact]

@@ -127,6 +127,14 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.StartsWith(m_program.SettingsHome, application.ConfigurationFilePath);
             Assert.Equal(new System.Drawing.Size(700, 520), loaded.ApplicationBounds.Size);
             Assert.Equal(2, loaded.LastTipIndex);
+
+            // a configuration file that cannot be read fails where it is read
+            string saved = File.ReadAllText(application.ConfigurationFilePath);
+            File.WriteAllText(application.ConfigurationFilePath, "<Configuration");
+            Exception error = Record.Exception(() => application.LoadConfiguration());
+            File.WriteAllText(application.ConfigurationFilePath, saved);
+            application.LoadConfiguration();
+            Assert.Contains("LoadObjectFromXml", error.StackTrace);
         }
     }
 }

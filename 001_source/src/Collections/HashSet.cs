@@ -107,7 +107,7 @@ namespace VeldaTia.Collections
 
         public override String ToString()
         {
-            return m_backingMap.Keys.ToString();
+            return TypedCollection.Join(m_backingMap.Keys, ",");
         }
 
 

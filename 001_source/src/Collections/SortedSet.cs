@@ -117,7 +117,7 @@ namespace VeldaTia.Collections {
         }
 
         public override string ToString() {
-            return this.m_backingMap.Keys.ToString();
+            return TypedCollection.Join(this.m_backingMap.Keys, ",");
         }
     }
 }

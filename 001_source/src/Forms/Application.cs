@@ -251,7 +251,7 @@ namespace VeldaTia.Forms {
                 g_logger.Error("Error Loading Configuration: {0}", e);
                 
                 this.m_config = CreateDefaultConfig();
-                throw e;
+                throw;
             }
         }
 

@@ -409,7 +409,7 @@ namespace VeldaTia.Forms
         HelpNavigator baseHelpNavigator = displayInfo.HelpNavigator; // Form-level navigator (if defined) -- top priority
         if (baseHelpNavigator == 0)
         {
-          baseHelpNavigator = DisplayInfo.HelpNavigator; // ResourceManager navigator (if defined) -- 2nd priority
+          baseHelpNavigator = Application.DisplayInfo.HelpNavigator; // ResourceManager navigator (if defined) -- 2nd priority
           if (baseHelpNavigator == 0)
           {
             baseHelpNavigator = HelpNavigator.Topic; // Default to HelpNavigator.Topic 3rd priority

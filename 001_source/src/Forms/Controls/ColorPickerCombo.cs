@@ -79,7 +79,10 @@ namespace VeldaTia.Forms.Controls
 
 			if ( m_hasColor )
 			{
-				e.Graphics.FillRectangle(new SolidBrush(m_color), e.Bounds);
+				using (SolidBrush brush = new SolidBrush(m_color))
+				{
+					e.Graphics.FillRectangle(brush, e.Bounds);
+				}
 
 				if ( (e.State & DrawItemState.Selected) != 0 )
 				{

@@ -57,7 +57,7 @@ namespace VeldaTia.Forms.SplashScreen
 			string sValue = m_registryAccess.GetStringRegistryValue(REGVALUE_PERCENTS,"");
 			if(sValue != "")
 			{
-				string[] items = sValue.Split(null);
+				string[] items = sValue.Trim().Split(null);
 				returnValue = new System.Collections.ArrayList();
 				for(int i=0;i<items.Length;i++)
 				{

@@ -274,6 +274,7 @@ namespace VeldaTia.Forms.SplashScreen {
             m_backgroundLocation = m_config.ImageInfo.Location;
          }
          m_background = new Bitmap(background, size);
+         background.Dispose();
          Region = GetRegionFromBitmap(m_background);
 
          Opacity = 0;
@@ -356,7 +357,9 @@ namespace VeldaTia.Forms.SplashScreen {
          }
          else {
             g_logger.Error("Cannot convert image: {0}", obj);
-            retval = new Bitmap(imageSize.Width, imageSize.Height);
+            if (!imageSize.IsEmpty) {
+               retval = new Bitmap(imageSize.Width, imageSize.Height);
+            }
          }
 
          return retval;
@@ -407,7 +410,12 @@ namespace VeldaTia.Forms.SplashScreen {
          }
          else {
             m_splashScreen.Status = status;
-            m_splashScreen.ResetText();
+            if (m_splashScreen.InvokeRequired) {
+               m_splashScreen.BeginInvoke(new MethodInvoker(m_splashScreen.ResetText));
+            }
+            else {
+               m_splashScreen.ResetText();
+            }
             if (setReference) {
                m_splashScreen.SetReferenceInternal();
             }
@@ -820,11 +828,12 @@ namespace VeldaTia.Forms.SplashScreen {
        */
       private void StatusPanelPaintEvent(object sender, PaintEventArgs e) {
          if (e.ClipRectangle.Width > 0 && m_iActualTicks > 1 && m_rProgress.Width > 0) {
-            LinearGradientBrush brush =
+            using (LinearGradientBrush brush =
                new LinearGradientBrush(m_rProgress, m_config.ProgressBarConfig.leftGradient.ToColor(),
-                  m_config.ProgressBarConfig.rightGradient.ToColor(), LinearGradientMode.Horizontal);
+                  m_config.ProgressBarConfig.rightGradient.ToColor(), LinearGradientMode.Horizontal)) {
 
-            e.Graphics.FillRectangle(brush, m_rProgress);
+               e.Graphics.FillRectangle(brush, m_rProgress);
+            }
          }
       }
 
