@@ -132,5 +132,26 @@ namespace VeldaTia.FormBuilder.Tests
             Assert.True(rest.Height > first.Height);
             Assert.Equal(text.Content, ((Text) first.Element).Content + "\n" + ((Text) rest.Element).Content);
         }
+
+        [Fact]
+        public void FillableGroupSplitToFitTheHeightLeftKeepsBothPartsFillable()
+        {
+            Theme theme = SampleForms.CreateTheme();
+            FieldStyle line = (FieldStyle) theme.Styles.FindByName("Line");
+            Group group = new Group("Answers");
+            group.Fillable = System.Windows.Forms.CheckState.Checked;
+            for (int i = 0; i < 20; i++) group.Elements.Add(SampleForms.CreateField("Answer" + i, line, 40));
+            SampleForms.KeepOrder(group);
+            ElementGen gen = ElementGen.FromElement(group, theme, false);
+            gen.DefaultEntryMethod = Element.EntryMethods.Typed;
+            gen.EstimateSize(Painter.MeasureGraphics, 150);
+
+            ElementGen first, rest;
+            Assert.True(gen.SplitToFitVertically(Painter.MeasureGraphics, 150, gen.Height / 2, out first, out rest));
+
+            Assert.True(first.Fillable);
+            Assert.True(rest.Fillable);
+            Assert.Equal(Element.EntryMethods.Typed, rest.DefaultEntryMethod);
+        }
     }
 }

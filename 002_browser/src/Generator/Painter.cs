@@ -12,11 +12,7 @@ namespace VeldaTia.FormBuilder.Generator
     {
         public static Graphics CreateMeasureGraphics()
         {
-            Graphics graphics = null;
-            using(Label lbl = new Label())
-            {
-                graphics = lbl.CreateGraphics();
-            }
+            Graphics graphics = Graphics.FromHwnd(IntPtr.Zero);
             graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             graphics.PageUnit = GraphicsUnit.Millimeter;
             return graphics;
@@ -81,6 +77,7 @@ namespace VeldaTia.FormBuilder.Generator
             {
                 path = GetRegular(fontKey, font.Name);
             }
+            fontKey.Close();
             if (!Path.IsPathRooted(path))
             {
                 string root = Path.Combine(Environment.SystemDirectory, @"..\Fonts");
@@ -133,6 +130,7 @@ namespace VeldaTia.FormBuilder.Generator
             for (int i = 1; i <= fontName.Length; ++i)
             {
                 if (range.Count <= 1) break;
+                System.Collections.ArrayList previous = new System.Collections.ArrayList(range);
                 for (int j = 0; j < range.Count; )
                 {
                     if (range[j].ToString().StartsWith(fontName.Substring(0, i)) == false)
@@ -143,6 +141,11 @@ namespace VeldaTia.FormBuilder.Generator
                     {
                         ++j;
                     }
+                }
+                if (range.Count == 0)
+                {
+                    range = previous;
+                    break;
                 }
             }
 

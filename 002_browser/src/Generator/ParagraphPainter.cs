@@ -166,7 +166,9 @@ namespace VeldaTia.FormBuilder.Generator
 			location.X += UnitUtils.InchToMM(ParagraphStyle.Indentation.Before);
 			location.Y += UnitUtils.PixelToMM(ParagraphStyle.Spacing.Before);
 			
-			float textHeight = Font.GetHeight(Painter.MeasureGraphics);
+			float textHeight;
+			using (Font font = Font)
+				textHeight = font.GetHeight(Painter.MeasureGraphics);
 			if (ParagraphStyle.VerticalAlignment == VerticalAlignment.Middle)
 				location.Y += (LineHeight - textHeight) / 2;
 			else if (ParagraphStyle.VerticalAlignment == VerticalAlignment.Bottom)
@@ -337,7 +339,11 @@ namespace VeldaTia.FormBuilder.Generator
 		
 		public float LineHeight
 		{
-			get { return Font.GetHeight(Painter.MeasureGraphics) * 1.2F * (float)ParagraphStyle.Spacing.Line; }
+			get
+			{
+				using (Font font = Font)
+					return font.GetHeight(Painter.MeasureGraphics) * 1.2F * (float)ParagraphStyle.Spacing.Line;
+			}
 		}
 		
 		/// <summary>

@@ -52,6 +52,8 @@ namespace VeldaTia.FormBuilder.Model.Generator
 		{
 			m_element = elementGen.m_element;
 			m_elementStyle = elementGen.m_elementStyle;
+			m_fillable = elementGen.m_fillable;
+			m_defaultEntryMethod = elementGen.m_defaultEntryMethod;
 		}
 
 		public Element.EntryMethods DefaultEntryMethod
