@@ -89,11 +89,13 @@ namespace VeldaTia.FormBuilder.Model.Themes {
             if (m_start == Caps.None)
                 result.StartCap = (LineCap) m_dashCap;
             else
-                result.CustomStartCap = this.CustomStartCap;
+                using (CustomLineCap cap = this.CustomStartCap)
+                    result.CustomStartCap = cap;
             if (m_end == Caps.None)
                 result.EndCap = (LineCap) m_dashCap;
             else
-                result.CustomEndCap = this.CustomEndCap;
+                using (CustomLineCap cap = this.CustomEndCap)
+                    result.CustomEndCap = cap;
             return result;
         }
         #endregion
